@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+
+namespace GarraLia
+{
+    /// <summary>
+    /// Static helpers for moving scenario files to and from the community server.
+    /// </summary>
+    public class CMSCommunicator
+    {
+        private const string UPLOAD_URL = "https://scenario-portal.example/index.php/scenarios/upload/";
+        private const string DOWNLOAD_URL = "https://scenario-portal.example/index.php/";
+
+        /// <summary>
+        /// Path is appended to the base address as given. Any exception, including a malformed Uri,
+        /// yields false with no details kept.
+        /// </summary>
+        public static bool Download(string path, string destination)
+        {
+            try
+            {
+                WebClient client = new WebClient();
+                Uri uri = new Uri(DOWNLOAD_URL + path, UriKind.Absolute);
+                client.DownloadFile(uri, destination);
+
+                return true;
+            }
+            catch (Exception)
+            {
+
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Username and password travel as plain form fields ahead of the files. The result is the
+        /// server's response body, or "NO_CONNECTION" on any failure.
+        /// </summary>
+        public static string Upload(string username, string password, string scenarioFile, string scenarioImage)
+        {
+            NameValueCollection nvc = new NameValueCollection();
+            nvc.Add("username", username);
+            nvc.Add("password", password);
+
+            string EMPTY_LOG_PATH = "";
+            // Files and names pair by index, so the scenario file goes out as "scenario" and the
+            // image as "image".
+            return UploadFilesToRemoteUrl(UPLOAD_URL, new string[] { scenarioFile, scenarioImage }, new string[] { "scenario", "image" }, EMPTY_LOG_PATH, nvc);
+        }
+        
+        /// <summary>
+        /// Builds the whole multipart body in memory, because ContentLength must be set before
+        /// GetRequestStream. Memory use is roughly the size of all files together. A names array
+        /// shorter than files throws, and that ends as "NO_CONNECTION".
+        /// </summary>
+        public static string UploadFilesToRemoteUrl(string url, string[] files, string[] names, string logpath, NameValueCollection nvc)
+        {
+            try
+            {
+                // The boundary comes from the current tick count in hex, so it differs per call,
+                // and no part's content may contain it.
+                string boundary = "----------------------------" + DateTime.Now.Ticks.ToString("x");
+
+                HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(url);
+                httpWebRequest2.ContentType = "multipart/form-data; boundary=" + boundary;
+                httpWebRequest2.Method = "POST";
+                httpWebRequest2.KeepAlive = true;
+
+                Stream memStream = new MemoryStream();
+
+                byte[] boundarybytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
+
+                string formdataTemplate = "\r\n--" + boundary + "\r\nContent-Disposition: form-data; name=\"{0}\";\r\n\r\n{1}";
+                foreach (string key in nvc.Keys)
+                {
+                    string formitem = string.Format(formdataTemplate, key, nvc[key]);
+                    byte[] formitembytes = System.Text.Encoding.UTF8.GetBytes(formitem);
+                    memStream.Write(formitembytes, 0, formitembytes.Length);
+                }
+                // This boundary closes the last form field and opens the first file part.
+                memStream.Write(boundarybytes, 0, boundarybytes.Length);
+
+                string headerTemplate = "Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\n" + "Content-Type: application/octet-stream\n\n";
+                for (int i = 0; i < files.Length; i++)
+                {
+                    string header = string.Format(headerTemplate, names[i], files[i]);
+                    byte[] headerbytes = System.Text.Encoding.UTF8.GetBytes(header);
+                    memStream.Write(headerbytes, 0, headerbytes.Length);
+
+                    FileStream fileStream = new FileStream(files[i], FileMode.Open, FileAccess.Read);
+                    byte[] buffer = new byte[1024];
+
+                    int bytesRead = 0;
+                    while ((bytesRead = fileStream.Read(buffer, 0, buffer.Length)) != 0)
+                    {
+                        memStream.Write(buffer, 0, bytesRead);
+                    }
+
+                    memStream.Write(boundarybytes, 0, boundarybytes.Length);
+                    fileStream.Close();
+                }
+
+                httpWebRequest2.ContentLength = memStream.Length;
+
+
+                Stream requestStream = httpWebRequest2.GetRequestStream();
+
+                memStream.Position = 0;
+                byte[] tempBuffer = new byte[memStream.Length];
+                memStream.Read(tempBuffer, 0, tempBuffer.Length);
+                memStream.Close();
+                requestStream.Write(tempBuffer, 0, tempBuffer.Length);
+                requestStream.Close();
+
+
+                WebResponse webResponse2 = httpWebRequest2.GetResponse();
+                Stream stream2 = webResponse2.GetResponseStream();
+                StreamReader streamReader = new StreamReader(stream2);
+                string result = streamReader.ReadToEnd();
+               
+                webResponse2.Close();
+                httpWebRequest2 = null;
+                webResponse2 = null;
+
+                return result;
+            }
+            catch (Exception)
+            {
+            }
+
+            // Missing files, network errors and error statuses (GetResponse throws WebException
+            // for them) all end here with the same string.
+            return "NO_CONNECTION";
+        }
+
+
+
+
+    }
+}

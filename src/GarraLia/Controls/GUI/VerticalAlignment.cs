@@ -1,0 +1,14 @@
+namespace GarraLia.Controls.GUI
+{
+    /// <summary>
+    /// None means the control keeps its own position.
+    /// </summary>
+    public enum VerticalAlignment
+    {
+        None,
+
+        Top,
+        Center,
+        Bottom
+    }
+}
