@@ -10,8 +10,22 @@ namespace GarraLia
     /// </summary>
     public class CMSCommunicator
     {
-        private const string UPLOAD_URL = "https://scenario-portal.example/index.php/scenarios/upload/";
-        private const string DOWNLOAD_URL = "https://scenario-portal.example/index.php/";
+        private static string UPLOAD_URL { get { return PortalAddress("https://scenario-portal.example/index.php/scenarios/upload/"); } }
+        private static string DOWNLOAD_URL { get { return PortalAddress("https://scenario-portal.example/index.php/"); } }
+
+        /// <summary>
+        /// The environment variable GARRALIA_PORTAL_URL (for example http://127.0.0.1:8080) puts
+        /// another portal in place of scenario-portal.example; unset, the address stays as it is.
+        /// </summary>
+        private static string PortalAddress(string address)
+        {
+            string portal = Environment.GetEnvironmentVariable("GARRALIA_PORTAL_URL");
+            if (string.IsNullOrEmpty(portal))
+            {
+                return address;
+            }
+            return address.Replace("https://scenario-portal.example", portal.TrimEnd('/'));
+        }
 
         /// <summary>
         /// Path is appended to the base address as given. Any exception, including a malformed Uri,

@@ -59,6 +59,8 @@ namespace GarraLia
         [STAThread]
         static void Main(string[] args)
         {
+            ParseApplicationParameters(args);
+
             RenderContext rc = RenderContext.GetContext();
 
             // Arguments are joined as "a; b; " so they travel over the pipe as one string that
@@ -107,6 +109,13 @@ namespace GarraLia
             rc.Initialize();
             rc.SetSize(1200, 800);
             rc.SetTitle("Cyrevio Editor");
+
+#if DEBUG
+            // The internal tool runs its own Windows Forms loop beside the editor's GTK loop.
+            Thread remoteViewThread = new Thread(() => System.Windows.Forms.Application.Run(new GarraLia.InternalTools.RemoteView()));
+            remoteViewThread.IsBackground = true;
+            remoteViewThread.Start();
+#endif
             rc.Run();
         }
 

@@ -15,6 +15,10 @@ namespace GarraLia.Model
 		{
 			get
 			{
+				if (DYNAMIC_SCENARIO_FOLDER != "")
+				{
+					return DYNAMIC_SCENARIO_FOLDER;
+				}
 				string ret = AppConfig.CYREVIO_FOLDER + "/Scenario";
 				if (!Directory.Exists(ret))
 				{

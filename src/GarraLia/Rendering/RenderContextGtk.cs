@@ -10,7 +10,6 @@ using GarraLia.Model;
 using GarraLia.Content;
 using SD = System.Drawing;
 using System.Security.AccessControl;
-using ModuleLib;
 using fenrirex;
 using System.Timers;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GarraLia.Input;
 using GarraLia.Model;
 using Gtk;
 

@@ -1,4 +1,3 @@
-using GarraLia.Lib_Helper;
 using GarraLia.Content;
 using fenrirex;
 using GarraLia.Rendering;

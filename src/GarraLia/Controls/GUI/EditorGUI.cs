@@ -11,9 +11,6 @@ using GarraLia.Views;
 using System.Windows.Forms;
 using fenrirex;
 
-using GarraLia.Controls.GUI.Toolbar;
-using GarraLia.Controls.GUI.Window;
-using GarraLia.Controls.GUI.SettingsBox;
 
 namespace GarraLia.Controls.GUI
 {

@@ -1,5 +1,4 @@
 using GarraLia.Model;
-using GarraLia.Structures;
 using GarraLia.Util;
 using System;
 using fenrirex;

@@ -1,5 +1,3 @@
-using GarraLia.Input;
-using GarraLia.Input.Converter;
 using GarraLia.Model;
 using System;
 using System.Collections.Generic;
@@ -49,7 +47,7 @@ namespace GarraLia.Controls.GUI
 			{
 				case LabelSelectTypes.Arrow:
 				case LabelSelectTypes.Sign:
-					typeSelectControl = new TypeSelectControl(id + "_typeSelect", space, inputForTypeSelect, type == LabelSelectTypes.Arrow ? TypeSelectControl.ButtonTypes.Arrow : TypeSelectControl.ButtonTypes.Sign, initialState);
+					typeSelectControl = new TypeSelectControl(id + "_typeSelect", space, inputForTypeSelect, type == LabelSelectTypes.Arrow ? TypeSelectControl.ButtonTypes.Arrow : TypeSelectControl.ButtonTypes.Signs, initialState);
 					// Right-aligns the child: its left edge sits at the row width minus its own
 					// width.
 					typeSelectControl.Position.X = size - typeSelectControl.Size.X;

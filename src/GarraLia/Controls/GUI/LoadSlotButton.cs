@@ -1,4 +1,3 @@
-using GarraLia.Events;
 using GarraLia.Model;
 using GarraLia.Rendering;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GarraLia.Model;
-using GarraLia.Structures;
 using GarraLia.Util;
 using GarraLia.Rendering;
 using fenrirex;

@@ -1,0 +1,105 @@
+using System;
+using System.Threading;
+using GarraLia;
+using GarraLia.Content;
+using GarraLia.Model;
+using GarraLia.Rendering;
+using GarraLia.Views;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GarraLia.Tests
+{
+    /// <summary>
+    /// Starts the editor once, the way Program.Main joins it, and drives it through the render
+    /// context's CallOnX methods as the window does.
+    /// </summary>
+    static class Editor
+    {
+        private static ViewEditor _view;
+
+        public static RenderContext Context { get { return RenderContext.GetContext(); } }
+
+        public static ViewEditor View
+        {
+            get
+            {
+                if (_view == null)
+                {
+                    AppConfig.Initialize();
+                    ContentMgr.Initialize();
+                    _view = new ViewEditor();
+                    Program._view = _view;
+                    Context.Initialize();
+                    Context.SetSize(1200, 800);
+                    Pump();
+                }
+                return _view;
+            }
+        }
+
+        public static ScenarioController Ctrl { get { return View.ScenarioCtrl; } }
+
+        /// <summary>
+        /// A fresh 9 x 9 water map named "Test map".
+        /// </summary>
+        public static ScenarioController NewMap()
+        {
+            ScenarioController ctrl = Ctrl;
+            ctrl.Clear();
+            ctrl.Initialize(9, 9);
+            ctrl.Scenario.info.name = "Test map";
+            return ctrl;
+        }
+
+        public static void Pump()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                while (Gtk.Application.EventsPending())
+                {
+                    Gtk.Application.RunIteration();
+                }
+                Thread.Sleep(5);
+            }
+        }
+
+        /// <summary>
+        /// Hover, press and release at one point, as one mouse click.
+        /// </summary>
+        public static void Click(float x, float y)
+        {
+            Context.CallOnMouseMoved((int)x, (int)y);
+            Context.CallOnMouseMoved((int)x, (int)y);
+            Context.CallOnMousePressed((int)x, (int)y);
+            Context.CallOnMouseReleased((int)x, (int)y);
+        }
+
+        public static void ClickField(uint row, uint col)
+        {
+            Vector2 pos = Hexagon.GetPositionOfField(row, col);
+            Click(pos.X, pos.Y);
+        }
+
+        /// <summary>
+        /// Clicks the middle of the control with this id anywhere in the editor's GUI.
+        /// </summary>
+        public static void ClickControl(string id)
+        {
+            var control = Gui.GetChild(id);
+            Assert.NotNull(control);
+            Vector2 pos = control.GetRelativePosition() + control.Size / 2;
+            Click(pos.X, pos.Y);
+        }
+
+        public static GarraLia.Controls.GUI.ContainerControl Gui
+        {
+            get
+            {
+                object gui = typeof(ViewEditor).GetField("_gui", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(View);
+                return (GarraLia.Controls.GUI.ContainerControl)gui.GetType().GetField("baseContainer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gui);
+            }
+        }
+    }
+}
