@@ -27,12 +27,17 @@ namespace GarraLia.Tests
             {
                 if (_view == null)
                 {
+                    // The tooltip's BackgroundWorker would register with xunit's context as
+                    // an operation that never ends, and xunit would wait for it.
+                    SynchronizationContext xunitContext = SynchronizationContext.Current;
+                    SynchronizationContext.SetSynchronizationContext(null);
                     AppConfig.Initialize();
                     ContentMgr.Initialize();
                     _view = new ViewEditor();
                     Program._view = _view;
                     Context.Initialize();
                     Context.SetSize(1200, 800);
+                    SynchronizationContext.SetSynchronizationContext(xunitContext);
                     Pump();
                 }
                 return _view;
@@ -50,18 +55,17 @@ namespace GarraLia.Tests
             ctrl.Clear();
             ctrl.Initialize(9, 9);
             ctrl.Scenario.info.name = "Test map";
+            View.CreateNewGUI();
+            View.ActiveSelectionMode = GarraLia.Controls.SelectionModes.FieldSelection;
             return ctrl;
         }
 
         public static void Pump()
         {
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < 200; i++)
             {
-                while (Gtk.Application.EventsPending())
-                {
-                    Gtk.Application.RunIteration();
-                }
-                Thread.Sleep(5);
+                Gtk.Application.RunIteration(false);
+                Thread.Sleep(2);
             }
         }
 
@@ -80,6 +84,23 @@ namespace GarraLia.Tests
         {
             Vector2 pos = Hexagon.GetPositionOfField(row, col);
             Click(pos.X, pos.Y);
+        }
+
+        public static fenrirex.FieldScenarioModel Field(uint row, uint col)
+        {
+            return Ctrl.Scenario.fields.Find(f => f.pos.row == row && f.pos.col == col);
+        }
+
+        /// <summary>
+        /// Paints the fields through the controller, as the terrain toolbar does.
+        /// </summary>
+        public static void Paint(fenrirex.EFieldTypes type, params uint[] rowCol)
+        {
+            for (int i = 0; i < rowCol.Length; i += 2)
+            {
+                Field(rowCol[i], rowCol[i + 1]).type = type;
+                Ctrl.CallOnFieldChanged(Field(rowCol[i], rowCol[i + 1]));
+            }
         }
 
         /// <summary>
