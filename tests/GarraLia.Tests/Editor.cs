@@ -60,6 +60,26 @@ namespace GarraLia.Tests
             return ctrl;
         }
 
+        /// <summary>
+        /// Seven wood fields in one island, the least that Save takes.
+        /// </summary>
+        public static ScenarioController NewValidMap(string name)
+        {
+            ScenarioController ctrl = NewMap();
+            ctrl.Scenario.info.name = name;
+            Paint(fenrirex.EFieldTypes.EFieldTypes_Wood, 2, 3, 3, 2, 3, 3, 3, 4, 4, 3, 4, 4, 5, 3);
+            return ctrl;
+        }
+
+        /// <summary>
+        /// The text of the message window on screen, or null.
+        /// </summary>
+        public static string Message()
+        {
+            var label = Gui.GetChild("lbl_message") as GarraLia.Controls.GUI.LabelControl;
+            return label == null ? null : label.Text;
+        }
+
         public static void Pump()
         {
             for (int i = 0; i < 200; i++)
