@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using GarraLia;
 using GarraLia.Content;
@@ -78,6 +79,11 @@ namespace GarraLia.Tests
         {
             var label = Gui.GetChild("lbl_message") as GarraLia.Controls.GUI.LabelControl;
             return label == null ? null : label.Text;
+        }
+
+        public static string Stub(string name)
+        {
+            return Path.GetFullPath(AppConfig.ApplicationPath + "../../../../../stubs/" + name);
         }
 
         public static void Pump()
