@@ -155,7 +155,6 @@ namespace GarraLia.Tests
             Assert.All(ctrl.Scenario.intersections, i => Assert.Equal(3, i.fields.Count));
             Vector2 rightCorner = Hexagon.GetPositionOfField(1, 0) + Hexagon.GetOffsetOfCorner(2);
             Assert.Contains(ctrl.Scenario.intersections, i => IntersectionVisualUtil.GetPositionOfIntersection(i).Distance(rightCorner) < 1);
-            Editor.NewMap();
         }
 
         [Fact]
