@@ -81,6 +81,11 @@ namespace GarraLia.Tests
             return label == null ? null : label.Text;
         }
 
+        public static GarraLia.Controls.GUI.TextboxControl Textbox(string id)
+        {
+            return (GarraLia.Controls.GUI.TextboxControl)Gui.GetChild(id);
+        }
+
         public static string Stub(string name)
         {
             return Path.GetFullPath(AppConfig.ApplicationPath + "../../../../../stubs/" + name);

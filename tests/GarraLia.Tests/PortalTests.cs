@@ -44,22 +44,12 @@ namespace GarraLia.Tests
             return port;
         }
 
-        private static TextboxControlAccess Publish(string user, string password)
+        private static void Publish(string user, string password)
         {
             Editor.ClickControl("btn_publish");
-            var access = new TextboxControlAccess();
-            access.Set("textbox_username", user);
-            access.Set("textbox_password", password);
+            Editor.Textbox("textbox_username").Text = user;
+            Editor.Textbox("textbox_password").Text = password;
             Editor.ClickControl("btn_accept");
-            return access;
-        }
-
-        private class TextboxControlAccess
-        {
-            public void Set(string id, string text)
-            {
-                ((GarraLia.Controls.GUI.TextboxControl)Editor.Gui.GetChild(id)).Text = text;
-            }
         }
 
         [Fact]

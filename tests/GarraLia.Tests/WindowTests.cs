@@ -12,18 +12,13 @@ namespace GarraLia.Tests
     /// </summary>
     public class WindowTests
     {
-        private static TextboxControl Textbox(string id)
-        {
-            return (TextboxControl)Editor.Gui.GetChild(id);
-        }
-
         [Fact]
         public void NewWindowMakesAnEmptyMapOfTheChosenSize()
         {
             ScenarioController ctrl = Editor.NewMap();
             Editor.ClickControl("btn_new");
-            Textbox("txb_scenarioname").Text = "Far Islands";
-            Textbox("txb_ScenarioDescription").Text = "Two islands";
+            Editor.Textbox("txb_scenarioname").Text = "Far Islands";
+            Editor.Textbox("txb_ScenarioDescription").Text = "Two islands";
             Editor.ClickControl("tsc_width_btn_right");
             Editor.ClickControl("lsc_seafarer_expansion_checkbtn");
             Editor.ClickControl("btn_accept");
@@ -45,7 +40,7 @@ namespace GarraLia.Tests
         {
             ScenarioController ctrl = Editor.NewMap();
             Editor.ClickControl("btn_new");
-            TextboxControl name = Textbox("txb_scenarioname");
+            TextboxControl name = Editor.Textbox("txb_scenarioname");
             name.Text = "a b c d";
             Editor.ClickControl("btn_accept");
             Assert.Equal(Locale.Get("newscenariowindow.message.minlength", 5), Editor.Message());
@@ -136,7 +131,7 @@ namespace GarraLia.Tests
             Editor.ClickControl("btn_load");
             Assert.Equal("Newer map", ((LoadSlotButton)Editor.Gui.GetChild("loadslot_00")).Name);
             Editor.ClickControl("loadslot_00_btn");
-            Assert.Equal("The newest", Textbox("txb_ScenarioDescription").Text);
+            Assert.Equal("The newest", Editor.Textbox("txb_ScenarioDescription").Text);
             Editor.ClickControl("btn_accept");
 
             Assert.Equal("Newer map", Editor.Ctrl.Scenario.info.name);
@@ -149,7 +144,7 @@ namespace GarraLia.Tests
             ScenarioController ctrl = Editor.NewMap();
             string guid = ctrl.Scenario.info.guid;
             Editor.ClickControl("btn_configure");
-            Textbox("txb_scenarioname").Text = "Renamed map";
+            Editor.Textbox("txb_scenarioname").Text = "Renamed map";
             Editor.ClickControl("lsc_cak_extension_checkbtn");
             Editor.ClickControl("btn_accept");
 
