@@ -2,8 +2,8 @@
 """Stand-in for the scenario portal, a server that can't be had here.
 
 It takes the multipart POST to .../index.php/scenarios/upload/ the way
-CMSCommunicator.UploadFilesToRemoteUrl sends it (form fields with CRLF headers, file parts whose
-headers end in a bare LF, no closing boundary) and answers as the portal does:
+CMSCommunicator.UploadFilesToRemoteUrl sends it (form fields and file parts with CRLF headers,
+ended by the closing boundary; bare-LF headers are read too) and answers as the portal does:
 "INVALID USER", "INVALID BINARY", "INVALID IMAGE" or "OK". Each stored scenario is served at
 .../index.php/scenarios/download/N (404 for an unknown N), numbered from 1.
 

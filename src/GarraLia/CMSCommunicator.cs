@@ -86,6 +86,8 @@ namespace GarraLia
                 Stream memStream = new MemoryStream();
 
                 byte[] boundarybytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
+                // The last file part is followed by the closing delimiter, which ends the body.
+                byte[] trailerbytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "--\r\n");
 
                 string formdataTemplate = "\r\n--" + boundary + "\r\nContent-Disposition: form-data; name=\"{0}\";\r\n\r\n{1}";
                 foreach (string key in nvc.Keys)
@@ -97,7 +99,7 @@ namespace GarraLia
                 // This boundary closes the last form field and opens the first file part.
                 memStream.Write(boundarybytes, 0, boundarybytes.Length);
 
-                string headerTemplate = "Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\n" + "Content-Type: application/octet-stream\n\n";
+                string headerTemplate = "Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\n" + "Content-Type: application/octet-stream\r\n\r\n";
                 for (int i = 0; i < files.Length; i++)
                 {
                     string header = string.Format(headerTemplate, names[i], files[i]);
@@ -113,7 +115,8 @@ namespace GarraLia
                         memStream.Write(buffer, 0, bytesRead);
                     }
 
-                    memStream.Write(boundarybytes, 0, boundarybytes.Length);
+                    byte[] delimiter = i < files.Length - 1 ? boundarybytes : trailerbytes;
+                    memStream.Write(delimiter, 0, delimiter.Length);
                     fileStream.Close();
                 }
 

@@ -101,9 +101,9 @@ namespace GarraLia
 		/// </summary>
 		private void Start()
 		{
-			try
+			while (this._listen)
 			{
-				while (this._listen)
+				try
 				{
 					// kill any stuck pipes
 					int[] numArray = new int[this.Pipes.Keys.Count];
@@ -119,7 +119,7 @@ namespace GarraLia
 						
 						if(np != null)
 						{
-							if (DateTime.Now.Subtract(np.LastAction).Milliseconds > PIPE_MAX_STUFFED_TIME)
+							if (DateTime.Now.Subtract(np.LastAction).TotalMilliseconds > PIPE_MAX_STUFFED_TIME)
 							{
 								// A pipe still waiting for a client is never killed, however long
 								// it has been idle.
@@ -142,11 +142,13 @@ namespace GarraLia
 						
 						try
 						{
+							// The channel is counted before Connect, so that the catch below, which
+							// uncounts it, stays even when Connect throws.
+							Interlocked.Increment(ref this.numChannels);
 							// This can block until a client connects. Stop makes dummy client
 							// connections to release it.
 							serverPipe.Connect();
 							serverPipe.LastAction = DateTime.Now;
-							Interlocked.Increment(ref this.numChannels);
 							serverPipe.Start();
 							this.Pipes.Add(serverPipe.PipeConnection.NativeHandle,serverPipe);
 						}
@@ -164,10 +166,10 @@ namespace GarraLia
 						Mre.WaitOne(1000, false);
 					}
 				}
-			}
-			catch
-			{
-				// all errors get swallowed up here, so the PipeServer shouldn't ever crash
+				catch
+				{
+					// all errors get swallowed up here, so the PipeServer shouldn't ever crash
+				}
 			}
 		}
 

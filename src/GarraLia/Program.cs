@@ -186,9 +186,10 @@ namespace GarraLia
                 {
                     open = true;
                 }
-                if (p.StartsWith("cyrevio://"))
+                // Entries after the first start with the space of the "; " join.
+                if (p.TrimStart().StartsWith("cyrevio://"))
                 {
-                    scenarioid = p;
+                    scenarioid = p.TrimStart();
                 }
             }
 

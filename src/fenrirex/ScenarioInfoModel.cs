@@ -594,12 +594,14 @@ namespace fenrirex {
 			to.enableCoastBuild_Metropole = this.enableCoastBuild_Metropole;
 			to.enableCoastBuild_Knight = this.enableCoastBuild_Knight;
 			to.enableCoastBuild_CityWall = this.enableCoastBuild_CityWall;
+			to.enableCoastBuild_Roads = this.enableCoastBuild_Roads;
 
 			to.enableInnerBuild_Settlement = this.enableInnerBuild_Settlement;
 			to.enableInnerBuild_City = this.enableInnerBuild_City;
 			to.enableInnerBuild_Metropole = this.enableInnerBuild_Metropole;
 			to.enableInnerBuild_Knight = this.enableInnerBuild_Knight;
 			to.enableInnerBuild_CityWall = this.enableInnerBuild_CityWall;
+			to.enableInnerBuild_Roads = this.enableInnerBuild_Roads;
 			
 			to.cursedIslandRule_FreeKnightMove = this.cursedIslandRule_FreeKnightMove;	  
 		}

@@ -395,11 +395,12 @@ namespace fenrirex
     /// <summary>
     /// Equality rests on the position alone, so two fields at the same row and column compare equal
     /// whatever their terrain, number, harbor or flags. List.Contains and IndexOf on a list of
-    /// fields go through this method, so a lookup finds the first entry at that position.
+    /// fields go through this method, so a lookup finds the first entry at that position. Two
+    /// fields without a position are equal, and a field without one equals no placed field.
     /// </summary>
     public bool Equals (FieldScenarioModel other)
     {
-      return other.pos.Equals(pos);
+      return other.pos == null ? pos == null : other.pos.Equals(pos);
     }
   }
 
@@ -441,13 +442,14 @@ namespace fenrirex
       { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 
     /// <summary>
-    /// True when every position in the other intersection is also one of this intersection's
-    /// positions, in any order. Positions present only here are ignored, so with this holding
-    /// {A,B,C} and the other {A,B} the result is true, while the reverse call gives false. An other
-    /// with no positions always matches. Type and id take no part.
+    /// True when both intersections hold the same positions, in any order, so {A,B,C} and {A,B}
+    /// differ both ways. Type and id take no part.
     /// </summary>
     public bool Equals (IntersectionScenarioModel other)
     {
+      if (other.fields.Count != fields.Count)
+        return false;
+
       // Contains uses FieldPositionModel.Equals, so positions match by row and column, not by
       // reference.
       foreach (var field in other.fields)
@@ -493,7 +495,7 @@ namespace fenrirex
     /// </summary>
     public bool Equals (FieldPositionModel other)
     {
-      return other.row == row && other.col == col;
+      return other != null && other.row == row && other.col == col;
     }
   }
 

@@ -206,7 +206,11 @@ namespace AppModule.NamedPipes
             finally
             {
                 Dispose();
-                manager.RemoveServerChannel(PipeConnection.NativeHandle);
+                // A pipe that PipeManager stopped (Listen false) has been removed by it already.
+                if (Listen)
+                {
+                    manager.RemoveServerChannel(PipeConnection.NativeHandle);
+                }
             }
         }
 

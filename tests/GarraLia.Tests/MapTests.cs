@@ -63,6 +63,9 @@ namespace GarraLia.Tests
             Editor.Field(3, 3).harborOrientation = ECornerTypes.ECornerType_TopRight;
             Editor.ClickControl("harbor_orientation_rotator_btn_left");
             Assert.Equal(ECornerTypes.ECornerType_Top, Editor.Field(3, 3).harborOrientation);
+            // Right turns past the water corners too, here round to the same land corner.
+            Editor.ClickControl("harbor_orientation_rotator_btn_right");
+            Assert.Equal(ECornerTypes.ECornerType_Top, Editor.Field(3, 3).harborOrientation);
 
             Editor.Context.CallOnHarborRotateRight();
             Assert.Equal(ECornerTypes.ECornerType_TopRight, Editor.Field(3, 3).harborOrientation);
@@ -163,15 +166,41 @@ namespace GarraLia.Tests
             ScenarioController ctrl = Editor.NewMap();
             Editor.Paint(EFieldTypes.EFieldTypes_Wood, 3, 2, 3, 4);
             Assert.Equal(2, ctrl.Scenario.islands.Count);
-            ctrl.Scenario.islands.ForEach(i => i.isStartupIsland = false);
+            ctrl.Scenario.islands.ForEach(i => { i.isStartupIsland = false; i.enableCoastBuild_Roads = false; i.enableInnerBuild_Roads = false; });
 
             Editor.Paint(EFieldTypes.EFieldTypes_Hill, 3, 3);
             Assert.Equal(3, ctrl.Scenario.islands.Single().fields.Count);
             Assert.False(ctrl.Scenario.islands.Single().isStartupIsland);
+            Assert.False(ctrl.Scenario.islands.Single().enableCoastBuild_Roads);
+            Assert.False(ctrl.Scenario.islands.Single().enableInnerBuild_Roads);
 
             Editor.Paint(EFieldTypes.EFieldTypes_Water, 3, 3);
             Assert.Equal(2, ctrl.Scenario.islands.Count);
             Assert.All(ctrl.Scenario.islands, i => Assert.False(i.isStartupIsland));
+        }
+
+        /// <summary>
+        /// Fields match by their whole position, also when one has none; intersections by all
+        /// their positions, both ways.
+        /// </summary>
+        [Fact]
+        public void FieldsAndIntersectionsMatchByTheirWholePosition()
+        {
+            ScenarioController ctrl = Editor.NewMap();
+            FieldScenarioModel unplaced = new FieldScenarioModel();
+            Assert.Equal(-1, ctrl.Scenario.fields.IndexOf(unplaced));
+            Assert.False(unplaced.Equals(Editor.Field(3, 3)));
+            Assert.False(Editor.Field(3, 3).Equals(unplaced));
+            Assert.True(unplaced.Equals(new FieldScenarioModel()));
+
+            IntersectionScenarioModel three = new IntersectionScenarioModel();
+            IntersectionScenarioModel two = new IntersectionScenarioModel();
+            three.fields.AddRange(new[] { Editor.Field(2, 3).pos, Editor.Field(3, 3).pos, Editor.Field(3, 4).pos });
+            two.fields.AddRange(new[] { Editor.Field(3, 4).pos, Editor.Field(3, 3).pos });
+            Assert.False(three.Equals(two));
+            Assert.False(two.Equals(three));
+            two.fields.Add(Editor.Field(2, 3).pos);
+            Assert.True(three.Equals(two));
         }
 
         [Fact]

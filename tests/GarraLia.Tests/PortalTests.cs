@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -66,6 +67,7 @@ namespace GarraLia.Tests
             AppConfig.Initialize();
             Assert.Equal("alice", AppConfig.Username);
             Assert.Equal("secret", AppConfig.Password);
+            Assert.DoesNotContain("secret", File.ReadAllText(AppConfig.EDITOR_CONFIG_FOLDER + "/config.pb"));
         }
 
         [Fact]
@@ -94,6 +96,14 @@ namespace GarraLia.Tests
             Program.ParseParameters("cyrevio://portal/extra/index.php/scenarios/download/1/more; edit; ", false);
             Editor.Pump();
 
+            Assert.Equal(guid, ctrl.Scenario.info.guid);
+            Assert.True(File.Exists(AppConfig.SCENARIO_FOLDER + "/Linked map.cyrevio"));
+
+            // After an option the link is not the first argument, as Main joins them.
+            File.Delete(AppConfig.SCENARIO_FOLDER + "/Linked map.cyrevio");
+            Editor.NewMap();
+            Program.ParseParameters("-s; " + AppConfig.SCENARIO_FOLDER + "; cyrevio://portal/index.php/scenarios/download/1; edit; ", false);
+            Editor.Pump();
             Assert.Equal(guid, ctrl.Scenario.info.guid);
             Assert.True(File.Exists(AppConfig.SCENARIO_FOLDER + "/Linked map.cyrevio"));
 
@@ -136,6 +146,33 @@ namespace GarraLia.Tests
             }
             Program.PipeManager.Stop();
             Assert.Equal("cyrevio://x/index.php/scenarios/download/1; edit; ", received);
+        }
+
+        /// <summary>
+        /// A client that connects and sends nothing for over five seconds loses its pipe once the
+        /// next client comes.
+        /// </summary>
+        [Fact]
+        public void PipeOfAClientThatStaysSilentIsClosed()
+        {
+            Program.PipeManager = new PipeManager();
+            Program.PipeManager.Initialize();
+            var silent = new AppModule.NamedPipes.ClientPipeConnection("cyrevio_editor_pipe", ".");
+            silent.Connect();
+            for (int i = 0; i < 20 && Program.PipeManager.Pipes.Count != 1; i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Single(Program.PipeManager.Pipes.Keys.Cast<int>());
+            Thread.Sleep(5500);
+            var next = new AppModule.NamedPipes.ClientPipeConnection("cyrevio_editor_pipe", ".");
+            next.Connect();
+            Thread.Sleep(1000);
+            int pipes = Program.PipeManager.Pipes.Count;
+            next.Close();
+            silent.Close();
+            Program.PipeManager.Stop();
+            Assert.Equal(1, pipes);
         }
     }
 }

@@ -52,6 +52,68 @@ namespace GarraLia.Tests
             Assert.Equal(2, ScenarioController.GetPlayerWithBuildingProjects().Count);
         }
 
+        /// <summary>
+        /// Update, pressed in RemoteView on a thread of its own as Program starts it, lists the
+        /// players that the game reports at that moment.
+        /// </summary>
+        [Fact]
+        public void UpdateListsThePlayersTheGameReportsNow()
+        {
+            Assert.NotNull(Editor.View);
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            File.WriteAllText(folder + "/a.json", Attractions.Replace("Bob", "Dora"));
+            File.WriteAllText(folder + "/p.json", Projects);
+            Process game = Process.Start(new ProcessStartInfo("python3", "\"" + Editor.Stub("game_debug.py") + "\" \"" + folder + "/a.json\" \"" + folder + "/p.json\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string[] players = null;
+            try
+            {
+                Assert.Contains("game debug stand-in", game.StandardOutput.ReadLine());
+                Thread remoteViewThread = new Thread(() =>
+                {
+                    RemoteView view = new RemoteView();
+                    typeof(RemoteView).GetMethod("control_btn_update_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, EventArgs.Empty });
+                    var combo = (System.Windows.Forms.ComboBox)typeof(RemoteView).GetField("control_cmb_player", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                    players = combo.Items.Cast<string>().ToArray();
+                });
+                remoteViewThread.Start();
+                for (int i = 0; i < 5000 && remoteViewThread.IsAlive; i++)
+                {
+                    Gtk.Application.RunIteration(false);
+                    Thread.Sleep(2);
+                }
+            }
+            finally
+            {
+                game.Kill();
+                game.WaitForExit();
+            }
+            Assert.Equal(new[] { "Anna", "Dora" }, players);
+        }
+
+        [Fact]
+        public void ClosingRemoteViewStopsItsAutoUpdate()
+        {
+            Assert.NotNull(Editor.View);
+            RemoteView view = null;
+            ManualResetEvent shown = new ManualResetEvent(false);
+            Thread remoteViewThread = new Thread(() =>
+            {
+                view = new RemoteView();
+                view.Shown += (s, e) => shown.Set();
+                System.Windows.Forms.Application.Run(view);
+            });
+            remoteViewThread.IsBackground = true;
+            remoteViewThread.Start();
+            Assert.True(shown.WaitOne(10000));
+
+            var worker = (System.ComponentModel.BackgroundWorker)typeof(RemoteView).GetField("_autoWorker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            MethodInfo autoUpdate = typeof(RemoteView).GetMethod("control_btn_autoupdate_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            view.Invoke(new System.Windows.Forms.MethodInvoker(() => autoUpdate.Invoke(view, new object[] { null, EventArgs.Empty })));
+            Assert.True(worker.IsBusy);
+            view.Invoke(new System.Windows.Forms.MethodInvoker(view.Close));
+            Assert.True(worker.CancellationPending);
+        }
+
         [Fact]
         public void SaveCrapformatWritesTheOpenMap()
         {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using fenrirex;
@@ -75,6 +76,11 @@ namespace GarraLia.Tests
             Assert.Equal(9, Editor.Field(3, 3).value);
             Assert.Equal(7, ctrl.Scenario.fields.Count(f => f.type == EFieldTypes.EFieldTypes_Wood));
             Assert.Equal(7, ctrl.Scenario.islands.Single().fields.Count);
+
+            // A picture that can't be written fails the save, and the window draws again after it.
+            Directory.CreateDirectory(AppConfig.SCENARIO_FOLDER + "/Unwritable.png");
+            Assert.ThrowsAny<Exception>(() => ctrl.Save(AppConfig.SCENARIO_FOLDER, "Unwritable", true));
+            Assert.False(Editor.Context.ScreenshotMode);
         }
 
         [Fact]

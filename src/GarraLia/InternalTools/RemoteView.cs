@@ -26,6 +26,10 @@ namespace GarraLia.InternalTools
 
 		protected override void Dispose(bool disposing)
 		{
+			// The running auto update loop keeps the form alive, so the finalizer would never stop it.
+			if (_autoWorker.IsBusy) {
+				_autoWorker.CancelAsync();
+			}
 
 			if (disposing && (components != null)) {
 
@@ -146,11 +150,14 @@ namespace GarraLia.InternalTools
 
 		void control_btn_update_Click (object sender, EventArgs e)
 		{
-			// The update is queued on the GTK main loop and not awaited. The player list below is
-			// read without waiting for it.
+			// The update is queued on the GTK main loop and awaited, so the player list below is
+			// read once it has finished.
+			ManualResetEvent updated = new ManualResetEvent(false);
 			Gtk.Application.Invoke(delegate {
 				ScenarioController.RemoteUpdateAttractions();
+				updated.Set();
 			});
+			updated.WaitOne();
 
 			_playerId = -1;
 			_projectId = -1;

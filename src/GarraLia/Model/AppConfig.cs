@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 
 using fenrirex;
 
@@ -122,15 +124,24 @@ namespace GarraLia.Model
 		}
 		/// <summary>
 		/// EncryptString and DecryptString must stay inverse to each other, because Password
-		/// round-trips through them.
+		/// round-trips through them. The password is protected for the current user (DPAPI) and
+		/// kept as Base64.
 		/// </summary>
 		public static string EncryptString(string input)
 		{
-			return input;
+			return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(input), null, DataProtectionScope.CurrentUser));
 		}
 		public static string DecryptString(string input)
 		{
-			return input;
+			try
+			{
+				return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(input), null, DataProtectionScope.CurrentUser));
+			}
+			catch (Exception)
+			{
+				// A password saved in plain text before, or none at all, reads back as it stands.
+				return input;
+			}
 		}
 		public static string Lang
 		{

@@ -264,9 +264,11 @@ namespace GarraLia.Rendering
         {
             if (!ScreenshotMode)
             {
-                Pixbuf pix = new Pixbuf(sprite.Image.InternalImage, sprite.X, sprite.Y, sprite.Width, sprite.Height);
-                Pixbuf scaled = pix.ScaleSimple((int)width, (int)height, InterpType.Bilinear);
-                scaled.RenderToDrawable(this._drawingContext.GdkWindow, _drawingContext.Style.BaseGC(StateType.Normal), 0, 0, (int)x, (int)y, scaled.Width, scaled.Height, RgbDither.Normal, 0, 0);
+                using (Pixbuf pix = new Pixbuf(sprite.Image.InternalImage, sprite.X, sprite.Y, sprite.Width, sprite.Height))
+                using (Pixbuf scaled = pix.ScaleSimple((int)width, (int)height, InterpType.Bilinear))
+                {
+                    scaled.RenderToDrawable(this._drawingContext.GdkWindow, _drawingContext.Style.BaseGC(StateType.Normal), 0, 0, (int)x, (int)y, scaled.Width, scaled.Height, RgbDither.Normal, 0, 0);
+                }
             }
         }
 
@@ -334,8 +336,12 @@ namespace GarraLia.Rendering
                     vPrev = v;
                 }
                 gp.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)vFirst.X, (int)vFirst.Y));
-                g2.DrawPath(new SD.Pen(SD.Color.FromArgb(248, 107, 62), 3), gp);
+                using (SD.Pen pen = new SD.Pen(SD.Color.FromArgb(248, 107, 62), 3))
+                {
+                    g2.DrawPath(pen, gp);
+                }
                 gp.Dispose();
+                g2.Dispose();
             }
         }
 
@@ -365,8 +371,12 @@ namespace GarraLia.Rendering
                     vPrev = v;
                 }
                 gp.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)vFirst.X, (int)vFirst.Y));
-                g2.FillPath(new SD.SolidBrush(SD.Color.FromArgb(128, 248, 107, 62)), gp);
+                using (SD.SolidBrush brush = new SD.SolidBrush(SD.Color.FromArgb(128, 248, 107, 62)))
+                {
+                    g2.FillPath(brush, gp);
+                }
                 gp.Dispose();
+                g2.Dispose();
             }
         }
 
@@ -389,6 +399,8 @@ namespace GarraLia.Rendering
             var colorB = SD.Color.FromArgb((int)(255f * aB), (int)(255f * rB), (int)(255f * gB), (int)(255f * bB));
             System.Drawing.Drawing2D.LinearGradientBrush gb = new System.Drawing.Drawing2D.LinearGradientBrush(new SD.Point(0, 0), new SD.Point(0, height), colorA, colorB);
             drawer.FillRectangle(gb, x, y, width, height);
+            gb.Dispose();
+            drawer.Dispose();
         }
 
         public override void DrawGradientScreenFilled(float rA, float gA, float bA, float aA, float rB, float gB, float bB, float aB)
@@ -399,20 +411,32 @@ namespace GarraLia.Rendering
         /// <summary>
         /// Renders the whole scene through CallOnRedraw into a width×height bitmap. It then saves
         /// the bitmap at a third of that size; for example 1500×900 is saved as 500×300.
-        /// ScreenshotMode and _screenshotContext are reset only if saving succeeds.
+        /// ScreenshotMode and _screenshotContext are reset, and the bitmaps released, also when
+        /// saving fails.
         /// </summary>
         public override void SaveContext(int width, int height, string filename)
         {
             ScreenshotMode = true;
             SD.Bitmap bmp = new SD.Bitmap(width, height);
             _screenshotContext = SD.Graphics.FromImage(bmp);
-            this.CallOnRedraw();
-            _screenshotContext.Flush();
+            try
+            {
+                this.CallOnRedraw();
+                _screenshotContext.Flush();
 
-            bmp = new System.Drawing.Bitmap(ResizeImage(bmp, new System.Drawing.Size(bmp.Width / 3, bmp.Height / 3)));
-            bmp.Save(filename);
-            _screenshotContext = null;
-            ScreenshotMode = false;
+                using (SD.Image resized = ResizeImage(bmp, new System.Drawing.Size(bmp.Width / 3, bmp.Height / 3)))
+                using (SD.Bitmap saved = new System.Drawing.Bitmap(resized))
+                {
+                    saved.Save(filename);
+                }
+            }
+            finally
+            {
+                _screenshotContext.Dispose();
+                bmp.Dispose();
+                _screenshotContext = null;
+                ScreenshotMode = false;
+            }
         }
 
         static System.Drawing.Image ResizeImage(System.Drawing.Image imgToResize, System.Drawing.Size size)

@@ -104,10 +104,7 @@ namespace GarraLia.Rendering
 		{
 			if(_entry != null)
 			{
-				if( value == true )
-				{
-					_entry.Visibility = !value;
-				}
+				_entry.Visibility = !value;
 			}
 		}
 
@@ -116,19 +113,25 @@ namespace GarraLia.Rendering
 			return false;
 		}
 
+		/// <summary>
+		/// The newly shown widget takes over the text and the visibility of the one before.
+		/// </summary>
 		protected override void SetMultiline(bool Multiline)
 		{
+			string text = GetText();
+			bool visible = GetVisible();
 			_multiline = Multiline;
 			if(Multiline)
 			{
 				_entry.Hide();
-				_textView.Show();
+				_textView.Visible = visible;
 			}
 			else
 			{
-				_entry.Show();
+				_entry.Visible = visible;
 				_textView.Hide();
 			}
+			SetText(text);
 		}
 
 		protected override bool GetMultiline()

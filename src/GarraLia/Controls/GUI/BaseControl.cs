@@ -141,6 +141,11 @@ namespace GarraLia.Controls.GUI
             {
                 Childrens.Remove(control);
             }
+            // A removed child gets no more mouse presses through the hover reference.
+            if (object.ReferenceEquals(_hoveredControl, control))
+            {
+                _hoveredControl = null;
+            }
             // Parent is cleared and OnRemovedAsChild runs even when the control was not a child of
             // this one.
             control.Parent = null;
@@ -152,7 +157,14 @@ namespace GarraLia.Controls.GUI
         /// </summary>
         public virtual void ClearChilds()
         {
+            // Each child is released as RemoveChild does, so it can be added again elsewhere.
+            foreach (BaseControl control in this.Childrens)
+            {
+                control.Parent = null;
+                control.OnRemovedAsChild();
+            }
             this.Childrens.Clear();
+            _hoveredControl = null;
         }
 
         /// <summary>
@@ -430,10 +442,10 @@ namespace GarraLia.Controls.GUI
         /// </summary>
         public virtual void Initialize()
         {
-            // Repeated calls are meant to do nothing, but _initialized is never set here, so every
-            // call runs OnInitialize again.
+            // Repeated calls do nothing.
             if (!this._initialized)
             {
+                this._initialized = true;
                 this.OnInitialize();
                 foreach (BaseControl bc in this.Childrens)
                 {

@@ -84,10 +84,14 @@ namespace GarraLia.Controls.GUI
 
         /// <summary>
         /// The panel is 20 px taller than its children, and its width always matches the
-        /// background, whatever the children measure.
+        /// background, whatever the children measure. A FixedSize panel keeps its size.
         /// </summary>
         protected override void UpdateSize()
         {
+            if (FixedSize)
+            {
+                return;
+            }
             base.UpdateSize();
             Size.Y += 20;
             Size.X = _background.RealWidth;

@@ -103,6 +103,13 @@ namespace GarraLia.Controls.GUI
             if (id == "harbor_orientation")
             {
                 fieldModel.harborOrientation = EnumUtil.EnumForward<ECornerTypes>(fieldModel.harborOrientation);
+
+                //test if there is enough space, else use another direction (or remove the harbor)
+                ECornerTypes? newCornerValue = ScenarioController.GetNextPossibleHarborCorner(fieldModel, scenario.fields, false);
+                if (newCornerValue == null)
+                    fieldModel.harborType = EHarborTypes.EHarborType_None;
+                else
+                    fieldModel.harborOrientation = (ECornerTypes)newCornerValue;
             }
 
             if (OnChanged != null)

@@ -74,8 +74,8 @@ namespace GarraLia.Controls.GUI
                 // the current row.
                 if (x + bc.Size.X > Size.X)
                 {
-                    // New rows start at x 0, not at Padding.X, so only the first row is indented.
-                    x = 0;
+                    // New rows start at Padding.X, like the first row.
+                    x = this.Padding.X;
                     y += maxSize + ElementMargin.Y;
                     maxSize = 0;
                 }
