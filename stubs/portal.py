@@ -3,7 +3,7 @@
 
 It takes the multipart POST to .../index.php/scenarios/upload/ the way
 CMSCommunicator.UploadFilesToRemoteUrl sends it (form fields and file parts with CRLF headers,
-ended by the closing boundary; bare-LF headers are read too) and answers as the portal does:
+ended by the closing boundary) and answers as the portal does:
 "INVALID USER", "INVALID BINARY", "INVALID IMAGE" or "OK". Each stored scenario is served at
 .../index.php/scenarios/download/N (404 for an unknown N), numbered from 1.
 
@@ -23,12 +23,11 @@ def parse_multipart(body, boundary):
     for piece in body.split(b"\r\n--" + boundary)[1:]:
         if piece.startswith(b"\r\n"):
             piece = piece[2:]
-        ends = [i for i in (piece.find(b"\r\n\r\n"), piece.find(b"\n\n")) if i >= 0]
-        if not ends:
+        end = piece.find(b"\r\n\r\n")
+        if end < 0:
             continue
-        end = min(ends)
         header = piece[:end].decode("utf-8", "replace")
-        content = piece[end + (4 if piece[end:end + 4] == b"\r\n\r\n" else 2):]
+        content = piece[end + 4:]
         name = re.search(r'name="([^"]*)"', header)
         filename = re.search(r'filename="([^"]*)"', header)
         if name:

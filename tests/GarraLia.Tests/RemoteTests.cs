@@ -21,13 +21,21 @@ namespace GarraLia.Tests
             + "\"player\":[{\"name\":\"Anna\",\"color\":1,\"slot\":0},{\"name\":\"Bob\",\"color\":2,\"slot\":1},{\"name\":\"Carl\",\"color\":3,\"slot\":2}]}";
         private const string Projects = "{\"projects\":[{\"player\":0,\"type\":1,\"priority\":2},{\"player\":1,\"type\":3,\"priority\":5},{\"player\":0,\"type\":2,\"priority\":1}]}";
 
+        /// <summary>
+        /// Starts the game stand-in with these attractions and the projects above.
+        /// </summary>
+        private static Process StartGame(string attractions)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            File.WriteAllText(folder + "/a.json", attractions);
+            File.WriteAllText(folder + "/p.json", Projects);
+            return Process.Start(new ProcessStartInfo("python3", "\"" + Editor.Stub("game_debug.py") + "\" \"" + folder + "/a.json\" \"" + folder + "/p.json\"") { UseShellExecute = false, RedirectStandardOutput = true });
+        }
+
         [Fact]
         public void RemoteDataListsPlayersWithProjectsAndKeepsItWhenTheGameIsGone()
         {
-            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            File.WriteAllText(folder + "/a.json", Attractions);
-            File.WriteAllText(folder + "/p.json", Projects);
-            Process game = Process.Start(new ProcessStartInfo("python3", "\"" + Editor.Stub("game_debug.py") + "\" \"" + folder + "/a.json\" \"" + folder + "/p.json\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            Process game = StartGame(Attractions);
             try
             {
                 Assert.Contains("game debug stand-in", game.StandardOutput.ReadLine());
@@ -60,10 +68,7 @@ namespace GarraLia.Tests
         public void UpdateListsThePlayersTheGameReportsNow()
         {
             Assert.NotNull(Editor.View);
-            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            File.WriteAllText(folder + "/a.json", Attractions.Replace("Bob", "Dora"));
-            File.WriteAllText(folder + "/p.json", Projects);
-            Process game = Process.Start(new ProcessStartInfo("python3", "\"" + Editor.Stub("game_debug.py") + "\" \"" + folder + "/a.json\" \"" + folder + "/p.json\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            Process game = StartGame(Attractions.Replace("Bob", "Dora"));
             string[] players = null;
             try
             {

@@ -141,13 +141,21 @@ namespace GarraLia.Controls.GUI
             {
                 Childrens.Remove(control);
             }
-            // A removed child gets no more mouse presses through the hover reference.
+            // Parent is cleared and OnRemovedAsChild runs even when the control was not a child of
+            // this one.
+            Release(control);
+        }
+
+        /// <summary>
+        /// Detaches a control that is no longer a child, so it can be added again elsewhere and
+        /// gets no more mouse presses through the hover reference.
+        /// </summary>
+        private void Release(BaseControl control)
+        {
             if (object.ReferenceEquals(_hoveredControl, control))
             {
                 _hoveredControl = null;
             }
-            // Parent is cleared and OnRemovedAsChild runs even when the control was not a child of
-            // this one.
             control.Parent = null;
             control.OnRemovedAsChild();
         }
@@ -157,14 +165,11 @@ namespace GarraLia.Controls.GUI
         /// </summary>
         public virtual void ClearChilds()
         {
-            // Each child is released as RemoveChild does, so it can be added again elsewhere.
             foreach (BaseControl control in this.Childrens)
             {
-                control.Parent = null;
-                control.OnRemovedAsChild();
+                Release(control);
             }
             this.Childrens.Clear();
-            _hoveredControl = null;
         }
 
         /// <summary>

@@ -78,17 +78,10 @@ namespace GarraLia.Controls.GUI
         {
             if (id == "harbor_orientation")
             {
-                // The rotated orientation is written into the model before the check below, which
-                // is given fieldModel.
+                // The rotated orientation is written into the model before FitHarborCorner, which
+                // reads it from fieldModel.
                 fieldModel.harborOrientation = EnumUtil.EnumReverse<ECornerTypes>(fieldModel.harborOrientation);
-
-                //test if there is enough space, else use another direction (or remove the harbor)
-                ECornerTypes? newCornerValue = ScenarioController.GetNextPossibleHarborCorner(fieldModel, scenario.fields, true);
-                // When no corner fits, the harbor is removed but the rotated orientation is kept.
-                if (newCornerValue == null)
-                    fieldModel.harborType = EHarborTypes.EHarborType_None;
-                else
-                    fieldModel.harborOrientation = (ECornerTypes)newCornerValue;
+                FitHarborCorner(true);
             }
 
             // Raised after the model is updated, so handlers read the new values.
@@ -103,19 +96,28 @@ namespace GarraLia.Controls.GUI
             if (id == "harbor_orientation")
             {
                 fieldModel.harborOrientation = EnumUtil.EnumForward<ECornerTypes>(fieldModel.harborOrientation);
-
-                //test if there is enough space, else use another direction (or remove the harbor)
-                ECornerTypes? newCornerValue = ScenarioController.GetNextPossibleHarborCorner(fieldModel, scenario.fields, false);
-                if (newCornerValue == null)
-                    fieldModel.harborType = EHarborTypes.EHarborType_None;
-                else
-                    fieldModel.harborOrientation = (ECornerTypes)newCornerValue;
+                FitHarborCorner(false);
             }
 
             if (OnChanged != null)
             {
                 OnChanged(this, EventArgs.Empty);
             }
+        }
+
+        /// <summary>
+        /// Turns the harbor on, from its rotated orientation in the same direction, to the next
+        /// corner with land.
+        /// </summary>
+        private void FitHarborCorner(bool rotateLeft)
+        {
+            //test if there is enough space, else use another direction (or remove the harbor)
+            ECornerTypes? newCornerValue = ScenarioController.GetNextPossibleHarborCorner(fieldModel, scenario.fields, rotateLeft);
+            // When no corner fits, the harbor is removed but the rotated orientation is kept.
+            if (newCornerValue == null)
+                fieldModel.harborType = EHarborTypes.EHarborType_None;
+            else
+                fieldModel.harborOrientation = (ECornerTypes)newCornerValue;
         }
 
         /// <summary>
