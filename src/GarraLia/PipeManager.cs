@@ -29,7 +29,7 @@ namespace GarraLia
 		
 		private const int MAX_READ_BYTES = 5000;
 
-		private const int PIPE_MAX_STUFFED_TIME = 5000;		
+		private const int PIPE_MAX_STUCK_TIME = 5000;		
 		
 		private bool _listen = true;
 		
@@ -119,7 +119,7 @@ namespace GarraLia
 						
 						if(np != null)
 						{
-							if (DateTime.Now.Subtract(np.LastAction).TotalMilliseconds > PIPE_MAX_STUFFED_TIME)
+							if (DateTime.Now.Subtract(np.LastAction).TotalMilliseconds > PIPE_MAX_STUCK_TIME)
 							{
 								// A pipe still waiting for a client is never killed, however long
 								// it has been idle.

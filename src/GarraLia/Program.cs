@@ -128,7 +128,7 @@ namespace GarraLia
             ParseParameters(e.Message, false);
         }
 
-        private delegate void DelegageInvokeEditorUpdate(bool play, bool open, bool closeOnPlay);
+        private delegate void DelegateInvokeEditorUpdate(bool play, bool open, bool closeOnPlay);
 
         /// <summary>
         /// Must run on the GTK thread. The downloaded temp.cyrevio is loaded and saved before it is

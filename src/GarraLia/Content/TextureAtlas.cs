@@ -40,9 +40,9 @@ namespace GarraLia.Content
 				return null;
 			}
 		
-			string filenameAtla = path + "/" + filename;
+			string filenameAtlas = path + "/" + filename;
 			
-			if (!File.Exists(filenameAtla))
+			if (!File.Exists(filenameAtlas))
 			{
 				throw new FileNotFoundException();
 			}
@@ -52,7 +52,7 @@ namespace GarraLia.Content
 			XmlSerializer serializer = new XmlSerializer(typeof(TextureAtlas));
 			
 			Console.WriteLine("Got here");
-			using (StreamReader reader = new StreamReader(filenameAtla))
+			using (StreamReader reader = new StreamReader(filenameAtlas))
 			{
 				atlas = (TextureAtlas)serializer.Deserialize(reader);
 			}
@@ -98,9 +98,9 @@ namespace GarraLia.Content
 		[XmlAttribute("oY")]
 		public int OffsetY { get; set; }
 		[XmlAttribute("oW")]
-		public int OrginalWidth { get; set; }
+		public int OriginalWidth { get; set; }
 		[XmlAttribute("oH")]
-		public int OrginalHeight { get; set; }
+		public int OriginalHeight { get; set; }
 		
 		/// <summary>
 		/// An absent oW attribute leaves 0, which means the sprite was not trimmed, so its own
@@ -111,11 +111,11 @@ namespace GarraLia.Content
 		{
 			get
 			{
-				if (OrginalWidth == 0)
+				if (OriginalWidth == 0)
 				{
 					return Width;
 				}
-				return OrginalWidth;
+				return OriginalWidth;
 			}
 		}
 		
@@ -127,11 +127,11 @@ namespace GarraLia.Content
 		{
 			get
 			{
-				if (OrginalHeight == 0)
+				if (OriginalHeight == 0)
 				{
 					return Height;
 				}
-				return OrginalHeight;
+				return OriginalHeight;
 			}
 		}
 		

@@ -147,11 +147,11 @@ namespace GarraLia.Rendering
 
         #region Drawing Methods
         public abstract void DrawImage(Sprite sprite, float x, float y);
-        public abstract void DrawImageStreched(Sprite sprite, float x, float y, float width, float height);
+        public abstract void DrawImageStretched(Sprite sprite, float x, float y, float width, float height);
 
-        public void DrawImageStreched(Sprite sprite, Rectangle rect)
+        public void DrawImageStretched(Sprite sprite, Rectangle rect)
         {
-            DrawImageStreched(sprite, rect.X, rect.Y, rect.Width, rect.Height);
+            DrawImageStretched(sprite, rect.X, rect.Y, rect.Width, rect.Height);
         }
 
         public abstract void DrawString(string text, float x, float y);
@@ -170,7 +170,7 @@ namespace GarraLia.Rendering
 
         #region Tooltip
         public abstract void QueueTooltip(int x, int y, string text);
-        public abstract void DismisTooltip();
+        public abstract void DismissTooltip();
         #endregion
     }
 }

@@ -260,7 +260,7 @@ namespace GarraLia.Rendering
         /// <summary>
         /// Draws nothing in screenshot mode. Each call builds a scaled Pixbuf.
         /// </summary>
-        public override void DrawImageStreched(Sprite sprite, float x, float y, float width, float height)
+        public override void DrawImageStretched(Sprite sprite, float x, float y, float width, float height)
         {
             if (!ScreenshotMode)
             {
@@ -517,7 +517,7 @@ namespace GarraLia.Rendering
             _isVisible = false;
         }
 
-        public override void DismisTooltip()
+        public override void DismissTooltip()
         {
             _tooltipCreationTime = DateTime.MinValue;
             _isVisible = false;

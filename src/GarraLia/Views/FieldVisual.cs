@@ -412,7 +412,7 @@ namespace GarraLia.Views
         public static Rectangle GetBoundary(List<FieldVisual> fields)
         {
             int left = int.MaxValue, top = int.MaxValue;
-            int right = int.MinValue, buttom = int.MinValue;
+            int right = int.MinValue, bottom = int.MinValue;
 
             foreach (FieldVisual field in fields)
             {
@@ -423,11 +423,11 @@ namespace GarraLia.Views
                     top = rect.Top;
                 if (right < rect.Left + rect.Width)
                     right = rect.Left + rect.Width;
-                if (buttom < rect.Top + rect.Height)
-                    buttom = rect.Top + rect.Height;
+                if (bottom < rect.Top + rect.Height)
+                    bottom = rect.Top + rect.Height;
             }
 
-            return new Rectangle(left, top, right - left, buttom - top);
+            return new Rectangle(left, top, right - left, bottom - top);
         }
     }
 }

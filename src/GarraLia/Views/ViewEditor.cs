@@ -505,7 +505,7 @@ namespace GarraLia.Views
 		public int ActiveFieldValueBrush { get; set; }
 
 		// Updates the land Creation process
-		private void CreadeEditor()
+		private void CreateEditor()
 		{			
 			// Selection mode = default (fields)
 			ActiveSelectionMode = SelectionModes.FieldSelection;

@@ -219,7 +219,7 @@ namespace GarraLia.Controls.GUI
             float currentRelPosY = Parent != null ? Parent.GetRelativePosition().Y : 0;
 
             float parentWidth = Parent != null ? Parent.Size.X : 0;
-            float parentHieght = Parent != null ? Parent.Size.Y : 0;
+            float parentHeight = Parent != null ? Parent.Size.Y : 0;
 
             switch (horizontalAlignment)
             {
@@ -249,12 +249,12 @@ namespace GarraLia.Controls.GUI
                     y = currentRelPosY + Position.Y;
                     break;
                 case VerticalAlignment.Center:
-                    y = currentRelPosY + (parentHieght / 2) - (this.Size.Y / 2);
+                    y = currentRelPosY + (parentHeight / 2) - (this.Size.Y / 2);
                     break;
                 case VerticalAlignment.Bottom:
                     // With bottom alignment Position.Y is a distance from the bottom edge, the
                     // same way as right alignment.
-                    y = currentRelPosY + parentHieght - this.Size.Y - Position.Y;
+                    y = currentRelPosY + parentHeight - this.Size.Y - Position.Y;
                     break;
                 default:
                     break;

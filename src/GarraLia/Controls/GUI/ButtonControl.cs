@@ -164,9 +164,9 @@ namespace GarraLia.Controls.GUI
 		{
 			if(Tooltip.Length > 0)
 			{
-				Vector2 toolTipposition = GetRelativePosition();
-				toolTipposition += TooltipOffset;
-				RenderContext.GetContext().QueueTooltip((int)toolTipposition.X, (int)toolTipposition.Y, Tooltip);
+				Vector2 tooltipPosition = GetRelativePosition();
+				tooltipPosition += TooltipOffset;
+				RenderContext.GetContext().QueueTooltip((int)tooltipPosition.X, (int)tooltipPosition.Y, Tooltip);
 			}
 			
 			_isHovered = true;
@@ -198,7 +198,7 @@ namespace GarraLia.Controls.GUI
 
 			if (Tooltip.Length > 0)
 			{
-				RenderContext.GetContext().DismisTooltip();
+				RenderContext.GetContext().DismissTooltip();
 			}
 		}
 		public override bool MouseMove(Vector2 position)
@@ -213,7 +213,7 @@ namespace GarraLia.Controls.GUI
 		{
 			if (Tooltip.Length > 0)
 			{
-				RenderContext.GetContext().DismisTooltip();
+				RenderContext.GetContext().DismissTooltip();
 			}
 
 			_state = ButtonStates.Pressed;

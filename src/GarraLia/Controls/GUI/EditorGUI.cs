@@ -121,8 +121,8 @@ namespace GarraLia.Controls.GUI
             toolBar.OnTreasureSelectSelected += new EventHandler<EventArgs>(toolBar_OnTreasureSelectSelected);
             toolBar.OnTerrainToolsSelected += new EventHandler<EventArgs>(toolBar_OnTerrainToolsSelected);
             toolBar.OnTerrainToolsDeselected += new EventHandler<EventArgs>(toolBar_OnTerrainToolsDeselected);
-            toolBar.OnValueShipToolsSelected += new EventHandler<EventArgs>(toolBar_OnValueShipToolsSelected);
-            toolBar.OnValueShipToolsDeselected += new EventHandler<EventArgs>(toolBar_OnValueShipToolsDeselected);
+            toolBar.OnValueChipToolsSelected += new EventHandler<EventArgs>(toolBar_OnValueChipToolsSelected);
+            toolBar.OnValueChipToolsDeselected += new EventHandler<EventArgs>(toolBar_OnValueChipToolsDeselected);
 
             baseContainer.AddChild(fileOptionToolBar);
             fileOptionToolBar.OnNewScenarioClicked += new EventHandler<EventArgs>(fileOptionToolBar_OnNewScenarioClicked);
@@ -631,7 +631,7 @@ namespace GarraLia.Controls.GUI
             terrainToolBar.Visible = false;
         }
 
-        private void toolBar_OnValueShipToolsSelected(object sender, EventArgs e)
+        private void toolBar_OnValueChipToolsSelected(object sender, EventArgs e)
         {
             valueChipToolBar.Visible = true;
             
@@ -640,7 +640,7 @@ namespace GarraLia.Controls.GUI
             _host.ActiveFieldValueBrush = valueChipToolBar.SelectionValue;
         }
 
-        private void toolBar_OnValueShipToolsDeselected(object sender, EventArgs e)
+        private void toolBar_OnValueChipToolsDeselected(object sender, EventArgs e)
         {
             valueChipToolBar.Visible = false;
         }

@@ -100,9 +100,9 @@ namespace GarraLia.Controls.GUI
 
             // Later draws cover earlier ones where pieces overlap. The left overlap therefore
             // shows the edge and the right overlap shows the corner.
-            RenderContext.GetContext().DrawImageStreched(_topLeft, rectTopLeft);
-            RenderContext.GetContext().DrawImageStreched(_top, rectTop);
-            RenderContext.GetContext().DrawImageStreched(_topRight, rectTopRight);
+            RenderContext.GetContext().DrawImageStretched(_topLeft, rectTopLeft);
+            RenderContext.GetContext().DrawImageStretched(_top, rectTop);
+            RenderContext.GetContext().DrawImageStretched(_topRight, rectTopRight);
 
             // The middle row is skipped when it has no height. The top and bottom rows are still
             // drawn and may then overlap each other.
@@ -110,14 +110,14 @@ namespace GarraLia.Controls.GUI
             {
 
 
-                RenderContext.GetContext().DrawImageStreched(_centerLeft, rectCenterLeft);
-                RenderContext.GetContext().DrawImageStreched(_center, rectCenter);
-                RenderContext.GetContext().DrawImageStreched(_centerRight, rectCenterRight);
+                RenderContext.GetContext().DrawImageStretched(_centerLeft, rectCenterLeft);
+                RenderContext.GetContext().DrawImageStretched(_center, rectCenter);
+                RenderContext.GetContext().DrawImageStretched(_centerRight, rectCenterRight);
             }
 
-            RenderContext.GetContext().DrawImageStreched(_bottomLeft, rectBottomLeft);
-            RenderContext.GetContext().DrawImageStreched(_bottom, rectBottom);
-            RenderContext.GetContext().DrawImageStreched(_bottomRight, rectBottomRight);
+            RenderContext.GetContext().DrawImageStretched(_bottomLeft, rectBottomLeft);
+            RenderContext.GetContext().DrawImageStretched(_bottom, rectBottom);
+            RenderContext.GetContext().DrawImageStretched(_bottomRight, rectBottomRight);
         }
     }
 }

@@ -17,8 +17,8 @@ namespace GarraLia.Controls.GUI
 		public event EventHandler<EventArgs> OnTreasureSelectSelected;
 		public event EventHandler<EventArgs> OnTerrainToolsSelected;
 		public event EventHandler<EventArgs> OnTerrainToolsDeselected;
-		public event EventHandler<EventArgs> OnValueShipToolsSelected;
-		public event EventHandler<EventArgs> OnValueShipToolsDeselected;
+		public event EventHandler<EventArgs> OnValueChipToolsSelected;
+		public event EventHandler<EventArgs> OnValueChipToolsDeselected;
 
 		private Sprite _background;
 		public ToolbarControl(string id) :
@@ -106,9 +106,9 @@ namespace GarraLia.Controls.GUI
 			{
 				OnTerrainToolsSelected(this, EventArgs.Empty);
 			}
-			if (buttonId == "btn_valuechip" && OnValueShipToolsSelected != null)
+			if (buttonId == "btn_valuechip" && OnValueChipToolsSelected != null)
 			{
-				OnValueShipToolsSelected(this, EventArgs.Empty);
+				OnValueChipToolsSelected(this, EventArgs.Empty);
 			}
 		}
 		
@@ -121,9 +121,9 @@ namespace GarraLia.Controls.GUI
 			{
 				OnTerrainToolsDeselected(this, EventArgs.Empty);
 			}
-			if (buttonId == "btn_valuechip" && OnValueShipToolsDeselected != null)
+			if (buttonId == "btn_valuechip" && OnValueChipToolsDeselected != null)
 			{
-				OnValueShipToolsDeselected(this, EventArgs.Empty);
+				OnValueChipToolsDeselected(this, EventArgs.Empty);
 			}
 
 		}
