@@ -78,10 +78,10 @@ namespace GarraLia
                 // and no part's content may contain it.
                 string boundary = "----------------------------" + DateTime.Now.Ticks.ToString("x");
 
-                HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(url);
-                httpWebRequest2.ContentType = "multipart/form-data; boundary=" + boundary;
-                httpWebRequest2.Method = "POST";
-                httpWebRequest2.KeepAlive = true;
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
+                httpWebRequest.ContentType = "multipart/form-data; boundary=" + boundary;
+                httpWebRequest.Method = "POST";
+                httpWebRequest.KeepAlive = true;
 
                 Stream memStream = new MemoryStream();
 
@@ -120,10 +120,10 @@ namespace GarraLia
                     fileStream.Close();
                 }
 
-                httpWebRequest2.ContentLength = memStream.Length;
+                httpWebRequest.ContentLength = memStream.Length;
 
 
-                Stream requestStream = httpWebRequest2.GetRequestStream();
+                Stream requestStream = httpWebRequest.GetRequestStream();
 
                 memStream.Position = 0;
                 byte[] tempBuffer = new byte[memStream.Length];
@@ -133,14 +133,14 @@ namespace GarraLia
                 requestStream.Close();
 
 
-                WebResponse webResponse2 = httpWebRequest2.GetResponse();
-                Stream stream2 = webResponse2.GetResponseStream();
-                StreamReader streamReader = new StreamReader(stream2);
+                WebResponse webResponse = httpWebRequest.GetResponse();
+                Stream responseStream = webResponse.GetResponseStream();
+                StreamReader streamReader = new StreamReader(responseStream);
                 string result = streamReader.ReadToEnd();
                
-                webResponse2.Close();
-                httpWebRequest2 = null;
-                webResponse2 = null;
+                webResponse.Close();
+                httpWebRequest = null;
+                webResponse = null;
 
                 return result;
             }

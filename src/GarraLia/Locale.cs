@@ -376,13 +376,13 @@ namespace GarraLia
                 }
             }
             // The second loop requires each language to define every collected id.
-            foreach (KeyValuePair<String, Dictionary<String, String>> lang1 in _localeTable)
+            foreach (KeyValuePair<String, Dictionary<String, String>> lang in _localeTable)
             {
                 foreach (String key in keys)
                 {
-                    if (!lang1.Value.ContainsKey(key))
+                    if (!lang.Value.ContainsKey(key))
                     {
-                        throw new Exception("The lang " + lang1.Key + " does not contain the key " + key);
+                        throw new Exception("The lang " + lang.Key + " does not contain the key " + key);
                     }
                 }
             }

@@ -106,16 +106,16 @@ namespace GarraLia
 				try
 				{
 					// kill any stuck pipes
-					int[] numArray = new int[this.Pipes.Keys.Count];
+					int[] handles = new int[this.Pipes.Keys.Count];
 					// Keys are copied first so that RemoveServerChannel can change the table while
 					// the loop walks it.
-					this.Pipes.Keys.CopyTo(numArray, 0);
+					this.Pipes.Keys.CopyTo(handles, 0);
 					
 					ServerNamedPipe np;
 					
-					for (int i = 0; i < numArray.Length; i++)
+					for (int i = 0; i < handles.Length; i++)
 					{
-						np = (ServerNamedPipe)this.Pipes[numArray[i]];
+						np = (ServerNamedPipe)this.Pipes[handles[i]];
 						
 						if(np != null)
 						{
@@ -180,12 +180,12 @@ namespace GarraLia
 			try
 			{
 				// tell all of the PClientPipes to exit and kill any that don't...
-				int[] numArray = new int[this.Pipes.Keys.Count];
-				this.Pipes.Keys.CopyTo(numArray, 0);
+				int[] handles = new int[this.Pipes.Keys.Count];
+				this.Pipes.Keys.CopyTo(handles, 0);
 								
-				for (int i = 0; i < numArray.Length; i++)
+				for (int i = 0; i < handles.Length; i++)
 				{
-					((ServerNamedPipe)this.Pipes[numArray[i]]).Listen = false;
+					((ServerNamedPipe)this.Pipes[handles[i]]).Listen = false;
 				}
 				{
 					// Three dummy connections per channel are made to release any server pipes
@@ -242,9 +242,9 @@ namespace GarraLia
 		{
 			// The parameter must be a boxed int handle. It decrements numChannels and wakes the
 			// loop so it can add a pipe.
-			int num = (int)param;
+			int handle = (int)param;
 			Interlocked.Decrement(ref numChannels);
-			this.Pipes.Remove(num);
+			this.Pipes.Remove(handle);
 			WakeUp();
 		}
 	}

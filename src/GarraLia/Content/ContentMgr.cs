@@ -12,7 +12,7 @@ namespace GarraLia.Content
         private static List<TextureAtlas> _textureAtlases = new List<TextureAtlas>();
         public static List<TextureAtlas> TextureAtlases { get { return _textureAtlases; } }
 
-        private static Dictionary<string, Sprite> _textureIdToAtlas = new Dictionary<string, Sprite>();
+        private static Dictionary<string, Sprite> _spritesByName = new Dictionary<string, Sprite>();
         private static bool _initialized = false;
 
         private static string ResourcePath{get { return Model.AppConfig.ApplicationPath; }}
@@ -43,11 +43,11 @@ namespace GarraLia.Content
 
             _textureAtlases.Add(atlas);
 
-            foreach (Sprite s in atlas.Sprites)
+            foreach (Sprite sprite in atlas.Sprites)
             {
                 // Dictionary.Add throws on a name it already holds, so sprite names must be unique
                 // across all atlases. A clash aborts Initialize.
-                _textureIdToAtlas.Add(s.Name, s);
+                _spritesByName.Add(sprite.Name, sprite);
             }
         }
 
@@ -60,10 +60,10 @@ namespace GarraLia.Content
             if (!_initialized)
                 return null;
 
-            if (!_textureIdToAtlas.ContainsKey(name))
+            if (!_spritesByName.ContainsKey(name))
                 return null;
 
-            return _textureIdToAtlas[name];
+            return _spritesByName[name];
         }
 
         public static Sprite GetFieldSprite(EFieldTypes fieldType)

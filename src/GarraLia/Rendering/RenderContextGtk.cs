@@ -317,15 +317,15 @@ namespace GarraLia.Rendering
         {
             if (!ScreenshotMode)
             {
-                var g2 = Gtk.DotNet.Graphics.FromDrawable(_drawingContext.GdkWindow);
-                GraphicsPath gp = new GraphicsPath();
+                var graphics = Gtk.DotNet.Graphics.FromDrawable(_drawingContext.GdkWindow);
+                GraphicsPath outline = new GraphicsPath();
                 Vector2 vPrev = Vector2.Empty;
                 Vector2 vFirst = Vector2.Empty;
                 foreach (Vector2 v in Path)
                 {
                     if (vFirst != Vector2.Empty)
                     {
-                        gp.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)v.X, (int)v.Y));
+                        outline.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)v.X, (int)v.Y));
                     }
 
                     if (vFirst == Vector2.Empty)
@@ -335,13 +335,13 @@ namespace GarraLia.Rendering
 
                     vPrev = v;
                 }
-                gp.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)vFirst.X, (int)vFirst.Y));
+                outline.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)vFirst.X, (int)vFirst.Y));
                 using (SD.Pen pen = new SD.Pen(SD.Color.FromArgb(248, 107, 62), 3))
                 {
-                    g2.DrawPath(pen, gp);
+                    graphics.DrawPath(pen, outline);
                 }
-                gp.Dispose();
-                g2.Dispose();
+                outline.Dispose();
+                graphics.Dispose();
             }
         }
 
@@ -352,15 +352,15 @@ namespace GarraLia.Rendering
         {
             if (!ScreenshotMode)
             {
-                var g2 = Gtk.DotNet.Graphics.FromDrawable(_drawingContext.GdkWindow);
-                GraphicsPath gp = new GraphicsPath();
+                var graphics = Gtk.DotNet.Graphics.FromDrawable(_drawingContext.GdkWindow);
+                GraphicsPath outline = new GraphicsPath();
                 Vector2 vPrev = Vector2.Empty;
                 Vector2 vFirst = Vector2.Empty;
                 foreach (Vector2 v in Path)
                 {
                     if (vFirst != Vector2.Empty)
                     {
-                        gp.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)v.X, (int)v.Y));
+                        outline.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)v.X, (int)v.Y));
                     }
 
                     if (vFirst == Vector2.Empty)
@@ -370,13 +370,13 @@ namespace GarraLia.Rendering
 
                     vPrev = v;
                 }
-                gp.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)vFirst.X, (int)vFirst.Y));
+                outline.AddLine(new SD.Point((int)vPrev.X, (int)vPrev.Y), new SD.Point((int)vFirst.X, (int)vFirst.Y));
                 using (SD.SolidBrush brush = new SD.SolidBrush(SD.Color.FromArgb(128, 248, 107, 62)))
                 {
-                    g2.FillPath(brush, gp);
+                    graphics.FillPath(brush, outline);
                 }
-                gp.Dispose();
-                g2.Dispose();
+                outline.Dispose();
+                graphics.Dispose();
             }
         }
 
@@ -397,9 +397,9 @@ namespace GarraLia.Rendering
             var drawer = Gtk.DotNet.Graphics.FromDrawable(_drawingContext.GdkWindow);
             var colorA = SD.Color.FromArgb((int)(255f * aA), (int)(255f * rA), (int)(255f * gA), (int)(255f * bA));
             var colorB = SD.Color.FromArgb((int)(255f * aB), (int)(255f * rB), (int)(255f * gB), (int)(255f * bB));
-            System.Drawing.Drawing2D.LinearGradientBrush gb = new System.Drawing.Drawing2D.LinearGradientBrush(new SD.Point(0, 0), new SD.Point(0, height), colorA, colorB);
-            drawer.FillRectangle(gb, x, y, width, height);
-            gb.Dispose();
+            System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new SD.Point(0, 0), new SD.Point(0, height), colorA, colorB);
+            drawer.FillRectangle(brush, x, y, width, height);
+            brush.Dispose();
             drawer.Dispose();
         }
 

@@ -10,11 +10,11 @@ namespace GarraLia.Rendering
 		/// </summary>
 		public static RenderImage Load(string filename)
 		{
-			RenderImage ri = new RenderImage();
-			Gtk.Image OSXImage = new Gtk.Image(filename);
-			ri.InternalImage = OSXImage.Pixbuf;
-			ri.GDIImage = System.Drawing.Image.FromFile(filename);
-			return ri;
+			RenderImage image = new RenderImage();
+			Gtk.Image gtkImage = new Gtk.Image(filename);
+			image.InternalImage = gtkImage.Pixbuf;
+			image.GDIImage = System.Drawing.Image.FromFile(filename);
+			return image;
 		}
     }
 }

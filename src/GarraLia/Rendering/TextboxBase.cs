@@ -119,7 +119,7 @@ namespace GarraLia.Rendering
 
                 protected abstract bool GetIsPasswordField();
 
-                protected abstract void SetMultiline(bool Multiline);
+                protected abstract void SetMultiline(bool multiline);
 
                 protected abstract bool GetMultiline();
 

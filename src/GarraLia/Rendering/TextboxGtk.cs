@@ -11,7 +11,7 @@ namespace GarraLia.Rendering
 	/// </summary>
 	public class TextboxGtk : TextboxBase
 	{
-		private static int _static_unique_id = 0;
+		private static int _nextId = 0;
 		public int Id { get; private set; } 
 
 		Layout _parentContainer;
@@ -28,7 +28,7 @@ namespace GarraLia.Rendering
 		{
 			Rc.ParseString(".entry {background-color: #d7d4d4; color: #ff00ea;font: Comic Sans 12;}");
 			// Each instance gets the next value of a counter shared across all instances.
-			Id = _static_unique_id++;
+			Id = _nextId++;
 			_parentContainer = container;
 			// The Fixed is attached to the parent only by SetPosition, not here.
 			_ownContainer = new Fixed();
@@ -116,12 +116,12 @@ namespace GarraLia.Rendering
 		/// <summary>
 		/// The newly shown widget takes over the text and the visibility of the one before.
 		/// </summary>
-		protected override void SetMultiline(bool Multiline)
+		protected override void SetMultiline(bool multiline)
 		{
 			string text = GetText();
 			bool visible = GetVisible();
-			_multiline = Multiline;
-			if(Multiline)
+			_multiline = multiline;
+			if(multiline)
 			{
 				_entry.Hide();
 				_textView.Visible = visible;

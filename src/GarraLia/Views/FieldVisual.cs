@@ -191,9 +191,9 @@ namespace GarraLia.Views
         /// </summary>
         private void CheckAndDrawCoast(int cameraX, int cameraY, ECornerTypes corner)
         {
-            var noWaterNeighbour = ScenarioController.GetFieldAtCorner(FieldModel, corner, _scenarioController.Scenario.fields);
+            var neighbour = ScenarioController.GetFieldAtCorner(FieldModel, corner, _scenarioController.Scenario.fields);
 
-            if ( noWaterNeighbour != null && noWaterNeighbour.type != EFieldTypes.EFieldTypes_Water)
+            if ( neighbour != null && neighbour.type != EFieldTypes.EFieldTypes_Water)
                 DrawCoast(cameraX, cameraY, corner);
         }
 
@@ -247,8 +247,8 @@ namespace GarraLia.Views
         /// </summary>
         private void DrawCoast(int cameraX, int cameraY, ECornerTypes corner)
         {
-            int s = (int)corner - 1;
-            Sprite sprite = ContentMgr.GetSprite("beach_" + s);
+            int index = (int)corner - 1;
+            Sprite sprite = ContentMgr.GetSprite("beach_" + index);
             if (sprite == null)
                 return;
 
@@ -305,11 +305,11 @@ namespace GarraLia.Views
         /// </summary>
         private void DrawHarborImage(int cameraX, int cameraY, ECornerTypes corner )
         {
-            var s = "harbor_" + ((int)corner - 1);
+            var spriteName = "harbor_" + ((int)corner - 1);
 
-            if (s.Length == 0)
+            if (spriteName.Length == 0)
                 return;
-            Sprite sprite = ContentMgr.GetSprite(s);
+            Sprite sprite = ContentMgr.GetSprite(spriteName);
             if (sprite == null)
                 return;
 
@@ -325,35 +325,35 @@ namespace GarraLia.Views
         /// </summary>
         private void DrawHarborResImage(int cameraX, int cameraY, EHarborTypes type)
         {
-            var s = "";
+            var spriteName = "";
             if (type == EHarborTypes.EHarborType_Brick)
             {
-                s = "resource_icon_harbor_brick";
+                spriteName = "resource_icon_harbor_brick";
             }
             if (type == EHarborTypes.EHarborType_Grain)
             {
-                s = "resource_icon_harbor_grain";
+                spriteName = "resource_icon_harbor_grain";
             }
             if (type == EHarborTypes.EHarborType_Ore)
             {
-                s = "resource_icon_harbor_ore";
+                spriteName = "resource_icon_harbor_ore";
             }
             if (type == EHarborTypes.EHarborType_Wood)
             {
-                s = "resource_icon_harbor_wood";
+                spriteName = "resource_icon_harbor_wood";
             }
             if (type == EHarborTypes.EHarborType_Wool)
             {
-                s = "resource_icon_harbor_wool";
+                spriteName = "resource_icon_harbor_wool";
             }
             if (type == EHarborTypes.EHarborType_Generic)
             {
-                s = "resource_icon_harbor_generic";
+                spriteName = "resource_icon_harbor_generic";
             }
 
-            if (s.Length == 0)
+            if (spriteName.Length == 0)
                 return;
-            Sprite sprite = ContentMgr.GetSprite(s);
+            Sprite sprite = ContentMgr.GetSprite(spriteName);
             if (sprite == null)
                 return;
 

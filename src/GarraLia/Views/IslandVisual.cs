@@ -47,20 +47,20 @@ namespace GarraLia.Views
             Vector2 firstPoint = Vector2.Empty;
 
             // Create outline
-            Vector2 tempVec;
+            Vector2 position;
             foreach (IntersectionScenarioModel pointModel in _cornerIntersections)
             {
-                tempVec = IntersectionVisualUtil.GetPositionOfIntersection(pointModel);
-                tempVec += new Vector2(cameraX, cameraY);
+                position = IntersectionVisualUtil.GetPositionOfIntersection(pointModel);
+                position += new Vector2(cameraX, cameraY);
 
                 // The first corner is skipped here and appended last instead, so the path starts
                 // at the second corner and closes back on the first.
                 if (lastPoint != Vector2.Empty)
-                    points.Add(tempVec);
+                    points.Add(position);
                 if (firstPoint == Vector2.Empty)
-                    firstPoint = tempVec;
+                    firstPoint = position;
 
-                lastPoint = tempVec;
+                lastPoint = position;
             }
             // With no corners this adds a single empty point, so the path holds just one entry.
             points.Add(firstPoint);

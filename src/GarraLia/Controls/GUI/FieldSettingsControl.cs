@@ -30,43 +30,43 @@ namespace GarraLia.Controls.GUI
             AddLabelCheckButtonRow("random_type", Locale.Get("field.settings.shuffledtype"), fieldModelRef.isRandomFieldType);
 
             // Offers 2 to 6 and 8 to 12. The number 7 is not among the choices.
-            var types = new System.Collections.Generic.List<TypeSelectControl.TypeDefinition>();
-            types.Add(new TypeSelectControl.TypeDefinition((int)2, "2"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)3, "3"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)4, "4"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)5, "5"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)6, "6"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)8, "8"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)9, "9"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)10, "10"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)11, "11"));
-            types.Add(new TypeSelectControl.TypeDefinition((int)12, "12"));
+            var values = new System.Collections.Generic.List<TypeSelectControl.TypeDefinition>();
+            values.Add(new TypeSelectControl.TypeDefinition((int)2, "2"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)3, "3"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)4, "4"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)5, "5"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)6, "6"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)8, "8"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)9, "9"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)10, "10"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)11, "11"));
+            values.Add(new TypeSelectControl.TypeDefinition((int)12, "12"));
             // The chosen entry's SelectedId reaches Select and is stored unchanged as
             // fieldModel.value.
-            AddLabelSignRow("value", Locale.Get("field.settings.value"), types, fieldModelRef.value);
+            AddLabelSignRow("value", Locale.Get("field.settings.value"), values, fieldModelRef.value);
 
-            var types2 = new System.Collections.Generic.List<TypeSelectControl.TypeDefinition>();
+            var fieldTypes = new System.Collections.Generic.List<TypeSelectControl.TypeDefinition>();
             // Ids are enum values cast to int, and Select casts them back. These lists and Select
             // must therefore use the same enums.
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Water,    Locale.Get("field.settings.type.water")));
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Desert,   Locale.Get("field.settings.type.desert")));
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Wood,     Locale.Get("field.settings.type.wood")));
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Mountain, Locale.Get("field.settings.type.mountain")));
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_FarmLand, Locale.Get("field.settings.type.farmland")));
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Grassland,Locale.Get("field.settings.type.grassland")));
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Hill,     Locale.Get("field.settings.type.hill")));
-            types2.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Goldriver,Locale.Get("field.settings.type.goldriver")));
-            AddLabelArrowRow("types", Locale.Get("field.settings.type"), types2, (int)fieldModelRef.type);
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Water,    Locale.Get("field.settings.type.water")));
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Desert,   Locale.Get("field.settings.type.desert")));
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Wood,     Locale.Get("field.settings.type.wood")));
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Mountain, Locale.Get("field.settings.type.mountain")));
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_FarmLand, Locale.Get("field.settings.type.farmland")));
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Grassland,Locale.Get("field.settings.type.grassland")));
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Hill,     Locale.Get("field.settings.type.hill")));
+            fieldTypes.Add(new TypeSelectControl.TypeDefinition((int)EFieldTypes.EFieldTypes_Goldriver,Locale.Get("field.settings.type.goldriver")));
+            AddLabelArrowRow("types", Locale.Get("field.settings.type"), fieldTypes, (int)fieldModelRef.type);
 
-            var types3 = new System.Collections.Generic.List<TypeSelectControl.TypeDefinition>();
-            types3.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_None,     Locale.Get("field.settings.harbortype.none")));
-            types3.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Generic,  Locale.Get("field.settings.harbortype.generic")));
-            types3.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Brick,    Locale.Get("field.settings.harbortype.brick")));
-            types3.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Grain,    Locale.Get("field.settings.harbortype.grain")));
-            types3.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Ore,      Locale.Get("field.settings.harbortype.ore")));
-            types3.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Wood,     Locale.Get("field.settings.harbortype.wood")));
-            types3.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Wool,     Locale.Get("field.settings.harbortype.wool")));
-            AddLabelArrowRow("harbor_type", Locale.Get("field.settings.harbortype"), types3, (int)fieldModelRef.harborType);
+            var harborTypes = new System.Collections.Generic.List<TypeSelectControl.TypeDefinition>();
+            harborTypes.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_None,     Locale.Get("field.settings.harbortype.none")));
+            harborTypes.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Generic,  Locale.Get("field.settings.harbortype.generic")));
+            harborTypes.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Brick,    Locale.Get("field.settings.harbortype.brick")));
+            harborTypes.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Grain,    Locale.Get("field.settings.harbortype.grain")));
+            harborTypes.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Ore,      Locale.Get("field.settings.harbortype.ore")));
+            harborTypes.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Wood,     Locale.Get("field.settings.harbortype.wood")));
+            harborTypes.Add(new TypeSelectControl.TypeDefinition((int)EHarborTypes.EHarborType_Wool,     Locale.Get("field.settings.harbortype.wool")));
+            AddLabelArrowRow("harbor_type", Locale.Get("field.settings.harbortype"), harborTypes, (int)fieldModelRef.harborType);
             // The rotate row holds no state of its own, because the orientation lives only in
             // fieldModel.harborOrientation.
             AddLabelRotateRow("harbor_orientation", Locale.Get("field.settings.harbororientation"));

@@ -70,17 +70,17 @@ namespace GarraLia.Controls.GUI
         private void CreateButton(string id, string sprite, string text, float x, float y)
         {
             // Add button
-            ButtonControl btn_new = new ButtonControl(id, sprite, this, HorizontalAlignment.None, VerticalAlignment.None);
-            btn_new.Position = new Vector2(x, y);
-            AddChild(btn_new);
+            ButtonControl button = new ButtonControl(id, sprite, this, HorizontalAlignment.None, VerticalAlignment.None);
+            button.Position = new Vector2(x, y);
+            AddChild(button);
 
-            LabelControl lbl_new = new LabelControl(id+"_lbl", text, HorizontalAlignment.None, VerticalAlignment.None);
-            lbl_new.Position = btn_new.Position;
-            lbl_new.Position.X += btn_new.Size.X;
+            LabelControl label = new LabelControl(id+"_lbl", text, HorizontalAlignment.None, VerticalAlignment.None);
+            label.Position = button.Position;
+            label.Position.X += button.Size.X;
             // Centres the label vertically against the button: for a 40 high button and a 20 high
             // label the offset is 20 - 10 = 10.
-            lbl_new.Position.Y += (btn_new.Size.Y / 2) - (lbl_new.Size.Y / 2);
-            AddChild(lbl_new);
+            label.Position.Y += (button.Size.Y / 2) - (label.Size.Y / 2);
+            AddChild(label);
         }
 
         #endregion

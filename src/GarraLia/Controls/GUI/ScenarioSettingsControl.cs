@@ -41,43 +41,43 @@ namespace GarraLia.Controls.GUI
 
             this.AddLabelSignRow("victory_points_4sp", Locale.Get("scenario.settings.victorypoints.4"), victoryPoints4p, (int)scenarioRef.info.victoryPointsFourPlayer);
 
-            List<TypeSelectControl.TypeDefinition> ticktwores = new List<TypeSelectControl.TypeDefinition>();
+            List<TypeSelectControl.TypeDefinition> twoResourcesCounts = new List<TypeSelectControl.TypeDefinition>();
 
             // Treasure rows offer the counts 0 to 99.
             for (int i = 0; i < 100; i++)
             {
-                ticktwores.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
+                twoResourcesCounts.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
             }
 
-            this.AddLabelSignRow("treasures_tworesources", Locale.Get("scenario.settings.treasure.tworesources"), ticktwores, (int)scenarioRef.info.treasures_tworesources);
+            this.AddLabelSignRow("treasures_tworesources", Locale.Get("scenario.settings.treasure.tworesources"), twoResourcesCounts, (int)scenarioRef.info.treasures_tworesources);
 
 
-            List<TypeSelectControl.TypeDefinition> tickroad = new List<TypeSelectControl.TypeDefinition>();
+            List<TypeSelectControl.TypeDefinition> roadsCounts = new List<TypeSelectControl.TypeDefinition>();
 
             for (int i = 0; i < 100; i++)
             {
-                tickroad.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
+                roadsCounts.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
             }
 
-            this.AddLabelSignRow("treasures_roads", Locale.Get("scenario.settings.treasure.roads"), tickroad, (int)scenarioRef.info.treasures_roads);
+            this.AddLabelSignRow("treasures_roads", Locale.Get("scenario.settings.treasure.roads"), roadsCounts, (int)scenarioRef.info.treasures_roads);
 
-            List<TypeSelectControl.TypeDefinition> tickdevcard = new List<TypeSelectControl.TypeDefinition>();
+            List<TypeSelectControl.TypeDefinition> devCardsCounts = new List<TypeSelectControl.TypeDefinition>();
 
             for (int i = 0; i < 100; i++)
             {
-                tickdevcard.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
+                devCardsCounts.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
             }
 
-            this.AddLabelSignRow("treasures_devcards", Locale.Get("scenario.settings.treasure.devcards"), tickdevcard, (int)scenarioRef.info.treasures_devcards);
+            this.AddLabelSignRow("treasures_devcards", Locale.Get("scenario.settings.treasure.devcards"), devCardsCounts, (int)scenarioRef.info.treasures_devcards);
 
-            List<TypeSelectControl.TypeDefinition> ticktws = new List<TypeSelectControl.TypeDefinition>();
+            List<TypeSelectControl.TypeDefinition> brickGrainWoolCounts = new List<TypeSelectControl.TypeDefinition>();
 
             for (int i = 0; i < 100; i++)
             {
-                ticktws.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
+                brickGrainWoolCounts.Add(new TypeSelectControl.TypeDefinition(i, i.ToString()));
             }
 
-            this.AddLabelSignRow("treasures_brickgrainwool", Locale.Get("scenario.settings.treasure.brickgrainwool"), ticktws, (int)scenarioRef.info.treasures_brickgrainwool);
+            this.AddLabelSignRow("treasures_brickgrainwool", Locale.Get("scenario.settings.treasure.brickgrainwool"), brickGrainWoolCounts, (int)scenarioRef.info.treasures_brickgrainwool);
         }
 
         public override void RotateLeft(string id)

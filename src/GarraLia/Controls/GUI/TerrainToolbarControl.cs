@@ -58,14 +58,14 @@ namespace GarraLia.Controls.GUI
         {
             // Alignment is passed as None and then overwritten, so the final placement is right
             // and bottom.
-            var obj = new ButtonControl(id, sprite, this, HorizontalAlignment.None, VerticalAlignment.None);
-            obj.horizontalAlignment = HorizontalAlignment.Right;
-            obj.verticalAlignment = VerticalAlignment.Bottom;
-            obj.ToggleButton = true;
-            obj.Tooltip = tooltip;
+            var button = new ButtonControl(id, sprite, this, HorizontalAlignment.None, VerticalAlignment.None);
+            button.horizontalAlignment = HorizontalAlignment.Right;
+            button.verticalAlignment = VerticalAlignment.Bottom;
+            button.ToggleButton = true;
+            button.Tooltip = tooltip;
             // Shifts the tooltip 10 units upward from wherever the button places it by default.
-            obj.TooltipOffset += new Vector2(0, -10);
-            AddChild(obj);
+            button.TooltipOffset += new Vector2(0, -10);
+            AddChild(button);
         }
 
         /// <summary>

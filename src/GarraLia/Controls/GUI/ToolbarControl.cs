@@ -71,14 +71,14 @@ namespace GarraLia.Controls.GUI
 			//all toggle button need to be unselected we dont need double click functions
 			foreach (var child in this.Childrens)
 			{
-				var casted = child as ButtonControl;
-				if (casted != null)
+				var button = child as ButtonControl;
+				if (button != null)
 				{
-					if (casted.Id != buttonId)
+					if (button.Id != buttonId)
 					{
-						if (casted.ToggleState)
+						if (button.ToggleState)
 						{
-							casted.ToggleState = false;
+							button.ToggleState = false;
 						}
 					}
 				}

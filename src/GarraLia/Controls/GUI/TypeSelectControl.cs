@@ -34,10 +34,10 @@ namespace GarraLia.Controls.GUI
         {
             _types = types;
 
-            string BtnLeftId  = buttonType == ButtonTypes.Arrow ? "btn_left" : "btn_minus";
-            string BtnRightId = buttonType == ButtonTypes.Arrow ? "btn_right" : "btn_plus";
+            string leftSprite  = buttonType == ButtonTypes.Arrow ? "btn_left" : "btn_minus";
+            string rightSprite = buttonType == ButtonTypes.Arrow ? "btn_right" : "btn_plus";
 
-            rotateLeft = new ButtonControl(id + "_btn_left", BtnLeftId, this);
+            rotateLeft = new ButtonControl(id + "_btn_left", leftSprite, this);
             AddChild(rotateLeft);
 
             label = new LabelControl(id + "_label", "");
@@ -64,7 +64,7 @@ namespace GarraLia.Controls.GUI
             label.horizontalAlignment = HorizontalAlignment.Center;
             AddChild(label);
 
-            rotateRight = new ButtonControl(id + "_btn_right", BtnRightId, this);
+            rotateRight = new ButtonControl(id + "_btn_right", rightSprite, this);
             // The right button sits after the left button's width plus the space, and the label is
             // centred between them.
             rotateRight.Position.X += rotateLeft.Size.X + space;

@@ -87,8 +87,8 @@ namespace GarraLia.Controls.GUI
 
                 // "btn_valuechip" is 13 characters, so the rest is the value. For example,
                 // "btn_valuechip09" gives "09", which parses to 9.
-                var hasValueString = buttonId.Substring(13);
-                SelectionValue = int.Parse(hasValueString);
+                var valueString = buttonId.Substring(13);
+                SelectionValue = int.Parse(valueString);
             }
 
             if (OnSelectionModeChanged != null)

@@ -41,16 +41,16 @@ namespace GarraLia.Model.UI
 					throw new Exception("Layer name already taken");
 				}
 			}
-			UILayer layer1 = new UILayer();
+			UILayer newLayer = new UILayer();
 			// A new layer starts at offset 10,10 with no alignment.
-			layer1.position = new Position();
-			layer1.position.x = 10;
-			layer1.position.y = 10;
-			layer1.horizontalAlignment = EHorizontalAlignmentTypes.EHorizontalAlignmentType_None;
-			layer1.verticalAlignment = EVerticalAlignmentTypes.EVerticalAlignmentType_None;
-			layer1.layerName = name;
-			scene.layers.Add(layer1);
-			CallOnCreatedLayer(layer1, scene);
+			newLayer.position = new Position();
+			newLayer.position.x = 10;
+			newLayer.position.y = 10;
+			newLayer.horizontalAlignment = EHorizontalAlignmentTypes.EHorizontalAlignmentType_None;
+			newLayer.verticalAlignment = EVerticalAlignmentTypes.EVerticalAlignmentType_None;
+			newLayer.layerName = name;
+			scene.layers.Add(newLayer);
+			CallOnCreatedLayer(newLayer, scene);
 		}
 		public void CallOnCreatedLayer(UILayer layer, UIScene scene)
 		{
