@@ -209,8 +209,7 @@ namespace GarraLia
             if (scenarioid.Length > 0)
             {
 
-                string src = scenarioid;
-                if (CMSCommunicator.Download(src, AppConfig.EDITOR_DOWNLOAD_FOLDER + "/temp.cyrevio"))
+                if (CMSCommunicator.Download(scenarioid, AppConfig.EDITOR_DOWNLOAD_FOLDER + "/temp.cyrevio"))
                 {
                     // Without a view, the downloaded temp.cyrevio is left in place unused.
                     if (_view != null)

@@ -38,13 +38,12 @@ namespace GarraLia.Model
             // Corner 0 lies at -120°, and each further corner adds 60°. The result is an offset
             // from the hexagon centre.
             float angle = cornerNumber * 60f - 120f;
-            Vector2 pos = UnitCirclePosition(angle);
-            return pos;
+            return UnitCirclePosition(angle);
         }
 
         public static Vector2 GetPositionOfField(uint row, uint col)
         {
-            Vector2 vec = new Vector2((float)(col * GetWidth() / 4f * 3f), (float)(row * GetHeight()));
+            Vector2 vec = new Vector2(col * GetWidth() / 4f * 3f, row * GetHeight());
 
             // Odd columns move down half a height, using integer division: 144/2 = 72.
             if (col % 2 == 1)

@@ -150,22 +150,22 @@ namespace GarraLia.Rendering
                     CallOnHarborResourceTypeDown();
                 }
 
-                if ((int)args.Event.Key == 65365)
+                if (args.Event.Key == Gdk.Key.Page_Up)
                 {
                     CallOnFieldTypeDown();
                 }
 
-                if ((int)args.Event.Key == 65366)
+                if (args.Event.Key == Gdk.Key.Page_Down)
                 {
                     CallOnFieldTypeUp();
                 }
 
-                if((int) args.Event.Key == 65360)
+                if(args.Event.Key == Gdk.Key.Home)
                 {
                     CallOnFieldValueUp();
                 }
 
-                if ((int)args.Event.Key == 65367)
+                if (args.Event.Key == Gdk.Key.End)
                 {
                     CallOnFieldValueDown();
                 }
@@ -382,8 +382,7 @@ namespace GarraLia.Rendering
 
         public override TextboxBase CreateTextbox(int x, int y, int width, int height)
         {
-            TextboxGtk textbox = new TextboxGtk(x,y,width,height, this._controlContainer);
-            return textbox;
+            return new TextboxGtk(x,y,width,height, this._controlContainer);
         }
 
 
@@ -445,7 +444,7 @@ namespace GarraLia.Rendering
             {
                 // HighQualityBicubic smooths the downscaled output.
                 var b = new System.Drawing.Bitmap(size.Width, size.Height);
-                using(var g = System.Drawing.Graphics.FromImage((System.Drawing.Image)b)) {
+                using(var g = System.Drawing.Graphics.FromImage(b)) {
                     g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                     g.DrawImage(imgToResize, 0, 0, size.Width, size.Height);
                 }

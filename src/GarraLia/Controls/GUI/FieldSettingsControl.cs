@@ -31,16 +31,16 @@ namespace GarraLia.Controls.GUI
 
             // Offers 2 to 6 and 8 to 12. The number 7 is not among the choices.
             var values = new System.Collections.Generic.List<TypeSelectControl.TypeDefinition>();
-            values.Add(new TypeSelectControl.TypeDefinition((int)2, "2"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)3, "3"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)4, "4"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)5, "5"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)6, "6"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)8, "8"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)9, "9"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)10, "10"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)11, "11"));
-            values.Add(new TypeSelectControl.TypeDefinition((int)12, "12"));
+            values.Add(new TypeSelectControl.TypeDefinition(2, "2"));
+            values.Add(new TypeSelectControl.TypeDefinition(3, "3"));
+            values.Add(new TypeSelectControl.TypeDefinition(4, "4"));
+            values.Add(new TypeSelectControl.TypeDefinition(5, "5"));
+            values.Add(new TypeSelectControl.TypeDefinition(6, "6"));
+            values.Add(new TypeSelectControl.TypeDefinition(8, "8"));
+            values.Add(new TypeSelectControl.TypeDefinition(9, "9"));
+            values.Add(new TypeSelectControl.TypeDefinition(10, "10"));
+            values.Add(new TypeSelectControl.TypeDefinition(11, "11"));
+            values.Add(new TypeSelectControl.TypeDefinition(12, "12"));
             // The chosen entry's SelectedId reaches Select and is stored unchanged as
             // fieldModel.value.
             AddLabelSignRow("value", Locale.Get("field.settings.value"), values, fieldModelRef.value);
