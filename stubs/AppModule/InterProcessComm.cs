@@ -1,5 +1,5 @@
-// Stand-in for the named-pipe library AppModule.InterProcessComm, which is not in the first
-// commit and has no package: the interfaces and types that Program and PipeManager use.
+// Stand-in for the named-pipe library AppModule.InterProcessComm, which has no package: the
+// interfaces and types that Program and PipeManager use.
 using System;
 using System.IO;
 

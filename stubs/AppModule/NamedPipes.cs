@@ -1,6 +1,6 @@
-// Stand-in for the named-pipe library AppModule.NamedPipes, which is not in the first commit and
-// has no package: the members Program and PipeManager call, on System.IO.Pipes. A message travels
-// as its UTF-8 length (4 bytes) followed by its UTF-8 bytes.
+// Stand-in for the named-pipe library AppModule.NamedPipes, which has no package: the members
+// Program and PipeManager call, on System.IO.Pipes. A message travels as its UTF-8 length
+// (4 bytes) followed by its UTF-8 bytes.
 using System;
 using System.IO;
 using System.IO.Pipes;

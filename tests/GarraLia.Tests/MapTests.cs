@@ -9,9 +9,9 @@ using Xunit;
 namespace GarraLia.Tests
 {
     /// <summary>
-    /// The map jobs, clicked through the render context into ViewEditor and EditorGUI.
+    /// Editing the map, clicked through the render context into ViewEditor and EditorGUI.
     /// </summary>
-    public class MapJobTests
+    public class MapEditingTests
     {
         [Fact]
         public void TerrainToolbarPaintsAndReleasingReturnsToSelection()
