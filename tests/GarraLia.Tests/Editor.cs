@@ -141,7 +141,7 @@ namespace GarraLia.Tests
         {
             var control = Gui.GetChild(id);
             Assert.NotNull(control);
-            Vector2 pos = control.GetRelativePosition() + control.Size / 2;
+            Vector2 pos = control.GetScreenPosition() + control.Size / 2;
             Click(pos.X, pos.Y);
         }
 

@@ -208,15 +208,14 @@ namespace GarraLia.Controls.GUI
         /// Gibt die Position des Controls in absoluten Koordinaten zurück.
         /// </summary>
         /// <returns></returns>
-        public Vector2 GetRelativePosition()
+        public Vector2 GetScreenPosition()
         {
-            // Despite the name, this returns screen coordinates, found by adding all parent
-            // offsets recursively.
+            // Screen coordinates, found by adding all parent offsets recursively.
             float x = 0;
             float y = 0;
 
-            float currentRelPosX = Parent != null ? Parent.GetRelativePosition().X : 0;
-            float currentRelPosY = Parent != null ? Parent.GetRelativePosition().Y : 0;
+            float parentX = Parent != null ? Parent.GetScreenPosition().X : 0;
+            float parentY = Parent != null ? Parent.GetScreenPosition().Y : 0;
 
             float parentWidth = Parent != null ? Parent.Size.X : 0;
             float parentHeight = Parent != null ? Parent.Size.Y : 0;
@@ -224,18 +223,18 @@ namespace GarraLia.Controls.GUI
             switch (horizontalAlignment)
             {
                 case HorizontalAlignment.None:
-                    x = currentRelPosX + Position.X;
+                    x = parentX + Position.X;
                     break;
                 case HorizontalAlignment.Left:
-                    x = currentRelPosX + Position.X;
+                    x = parentX + Position.X;
                     break;
                 case HorizontalAlignment.Center:
-                    x = currentRelPosX + (parentWidth / 2) - (this.Size.X / 2);
+                    x = parentX + (parentWidth / 2) - (this.Size.X / 2);
                     break;
                 case HorizontalAlignment.Right:
                     // With right alignment Position.X is a distance from the right edge, e.g.
                     // parent width 800, size 30, Position.X 10 gives x = 760.
-                    x = currentRelPosX + parentWidth - this.Size.X - Position.X;
+                    x = parentX + parentWidth - this.Size.X - Position.X;
                     break;
                 default:
                     break;
@@ -243,18 +242,18 @@ namespace GarraLia.Controls.GUI
             switch (verticalAlignment)
             {
                 case VerticalAlignment.None:
-                    y = currentRelPosY + Position.Y;
+                    y = parentY + Position.Y;
                     break;
                 case VerticalAlignment.Top:
-                    y = currentRelPosY + Position.Y;
+                    y = parentY + Position.Y;
                     break;
                 case VerticalAlignment.Center:
-                    y = currentRelPosY + (parentHeight / 2) - (this.Size.Y / 2);
+                    y = parentY + (parentHeight / 2) - (this.Size.Y / 2);
                     break;
                 case VerticalAlignment.Bottom:
                     // With bottom alignment Position.Y is a distance from the bottom edge, the
                     // same way as right alignment.
-                    y = currentRelPosY + parentHeight - this.Size.Y - Position.Y;
+                    y = parentY + parentHeight - this.Size.Y - Position.Y;
                     break;
                 default:
                     break;
@@ -394,10 +393,10 @@ namespace GarraLia.Controls.GUI
                     return true;
                 }
             }
-            Vector2 relativePosition = this.GetRelativePosition();
+            Vector2 screenPosition = this.GetScreenPosition();
             // The rectangle is truncated to whole pixels, e.g. position 10.7 is tested from pixel
             // 10.
-            Rectangle boundingRect = new Rectangle((int)relativePosition.X, (int)relativePosition.Y, (int)Size.X, (int)Size.Y);
+            Rectangle boundingRect = new Rectangle((int)screenPosition.X, (int)screenPosition.Y, (int)Size.X, (int)Size.Y);
             return boundingRect.Contains(position);
         }
 

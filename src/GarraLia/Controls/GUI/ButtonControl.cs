@@ -114,7 +114,7 @@ namespace GarraLia.Controls.GUI
 		}
 		public override void DrawThis()
 		{
-			Vector2 position = GetRelativePosition();
+			Vector2 position = GetScreenPosition();
 			Rectangle rect = new Rectangle(position, Size);
 			
 			Sprite spriteToRender = null;
@@ -164,7 +164,7 @@ namespace GarraLia.Controls.GUI
 		{
 			if(Tooltip.Length > 0)
 			{
-				Vector2 tooltipPosition = GetRelativePosition();
+				Vector2 tooltipPosition = GetScreenPosition();
 				tooltipPosition += TooltipOffset;
 				RenderContext.GetContext().QueueTooltip((int)tooltipPosition.X, (int)tooltipPosition.Y, Tooltip);
 			}

@@ -70,10 +70,10 @@ namespace GarraLia.Controls.GUI
             Vector2 newSize = Vector2.Zero;
             foreach (BaseControl bc in this.Childrens)
             {
-                Vector2 relPos = bc.GetRelativePosition();
+                Vector2 relPos = bc.GetScreenPosition();
                 // Children are measured relative to the container, so the container's own screen
                 // offset does not enlarge it.
-                relPos = relPos - this.GetRelativePosition();
+                relPos = relPos - this.GetScreenPosition();
                 relPos = relPos + bc.Size;
                 if (newSize.X < relPos.X)
                 {

@@ -76,7 +76,7 @@ namespace GarraLia.Controls.GUI
 
         public override void DrawThis()
         {
-            Vector2 pos = GetRelativePosition();
+            Vector2 pos = GetScreenPosition();
             RenderContext.GetContext().DrawImage(_background, pos.X, pos.Y);
 
             base.DrawThis();

@@ -55,7 +55,7 @@ namespace GarraLia.Controls.GUI
 
         public override void DrawThis()
         {
-            Vector2 absPos = GetRelativePosition();
+            Vector2 absPos = GetScreenPosition();
 
             // Draw background
             if (_background != null)

@@ -49,7 +49,7 @@ namespace GarraLia.Controls.GUI
             // Empty text draws nothing.
             if (_text.Length > 0)
             {
-                Vector2 pos = GetRelativePosition();
+                Vector2 pos = GetScreenPosition();
                 RenderContext.GetContext().DrawString(_text, (int)pos.X, (int)pos.Y);
             }
         }

@@ -39,7 +39,7 @@ namespace GarraLia.Controls.GUI
         public override void DrawThis()
         {
             // Size is cast to int below, so fractional sizes are truncated.
-            Vector2 pos = GetRelativePosition();
+            Vector2 pos = GetScreenPosition();
 
             Rectangle rectTopLeft = new Rectangle(pos.X,
                                                   pos.Y,

@@ -44,7 +44,7 @@ namespace GarraLia.Controls.GUI
 
         public override void DrawThis()
         {
-            var pos = this.GetRelativePosition();
+            var pos = this.GetScreenPosition();
 
             if (_background != null)
             {                

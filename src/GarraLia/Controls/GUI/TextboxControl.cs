@@ -70,7 +70,7 @@ namespace GarraLia.Controls.GUI
 
         private void Place()
         {
-            Vector2 position = GetRelativePosition();
+            Vector2 position = GetScreenPosition();
             if (position != _placedAt)
             {
                 _placedAt = position;

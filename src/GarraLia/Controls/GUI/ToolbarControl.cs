@@ -42,7 +42,7 @@ namespace GarraLia.Controls.GUI
 		}
 		public override void DrawThis()
 		{
-			Vector2 position = GetRelativePosition();
+			Vector2 position = GetScreenPosition();
 			if (_background != null)
 			{
 				// The background is drawn 50 pixels below the control's position.

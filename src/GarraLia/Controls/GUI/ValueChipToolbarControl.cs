@@ -41,7 +41,7 @@ namespace GarraLia.Controls.GUI
 
         public override void DrawThis()
         {
-            Vector2 pos = GetRelativePosition();
+            Vector2 pos = GetScreenPosition();
 
             if (_background != null)
                 RenderContext.GetContext().DrawImage(_background, pos.X, pos.Y);
