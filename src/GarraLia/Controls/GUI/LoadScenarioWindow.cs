@@ -23,7 +23,7 @@ namespace GarraLia.Controls.GUI
 
         private List<fenrirex.ScenarioModel> _scenarios = new List<fenrirex.ScenarioModel>();
         private fenrirex.ScenarioModel _selectedScenario = null;
-        private int selectedScenarioId = -1;
+        private int selectedScenarioIndex = -1;
         private int scenarioListOffset = 0;
 
         public ScenarioController ScenarioController;
@@ -153,7 +153,7 @@ namespace GarraLia.Controls.GUI
                     }
                     // The selection is kept as a list index, so the highlight follows the scenario
                     // when the page scrolls.
-                    if (selectedScenarioId == i)
+                    if (selectedScenarioIndex == i)
                         loadButton.ToggleState = true;
                     else
                         loadButton.ToggleState = false;
@@ -187,8 +187,8 @@ namespace GarraLia.Controls.GUI
             }
 
             // Turns the slot position into a list index by adding the current offset.
-            selectedScenarioId = counter + scenarioListOffset;
-            _selectedScenario = _scenarios[selectedScenarioId];
+            selectedScenarioIndex = counter + scenarioListOffset;
+            _selectedScenario = _scenarios[selectedScenarioIndex];
             _textBox_ScenarioDescription.Text = _selectedScenario.info.description;
         }
 
@@ -209,7 +209,7 @@ namespace GarraLia.Controls.GUI
                 }
             }
 
-            if (selectedScenarioId != -1)
+            if (selectedScenarioIndex != -1)
                 return;
 
             {

@@ -9,8 +9,8 @@ namespace GarraLia.Controls.GUI
     {
         public event EventHandler<EventArgs> OnSelectedChanged;
 
-        private ButtonControl rotateLeft;
-        private ButtonControl rotateRight;
+        private ButtonControl leftButton;
+        private ButtonControl rightButton;
         private LabelControl label;
 
         private List<TypeDefinition> _types;
@@ -37,8 +37,8 @@ namespace GarraLia.Controls.GUI
             string leftSprite  = buttonType == ButtonTypes.Arrow ? "btn_left" : "btn_minus";
             string rightSprite = buttonType == ButtonTypes.Arrow ? "btn_right" : "btn_plus";
 
-            rotateLeft = new ButtonControl(id + "_btn_left", leftSprite, this);
-            AddChild(rotateLeft);
+            leftButton = new ButtonControl(id + "_btn_left", leftSprite, this);
+            AddChild(leftButton);
 
             label = new LabelControl(id + "_label", "");
             // If no definition matches initialState, _typeId stays 0 and the label stays empty.
@@ -64,11 +64,11 @@ namespace GarraLia.Controls.GUI
             label.horizontalAlignment = HorizontalAlignment.Center;
             AddChild(label);
 
-            rotateRight = new ButtonControl(id + "_btn_right", rightSprite, this);
+            rightButton = new ButtonControl(id + "_btn_right", rightSprite, this);
             // The right button sits after the left button's width plus the space, and the label is
             // centred between them.
-            rotateRight.Position.X += rotateLeft.Size.X + space;
-            AddChild(rotateRight);
+            rightButton.Position.X += leftButton.Size.X + space;
+            AddChild(rightButton);
         }
 
         public void Clicked(string buttonId)
